@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
-namespace ElleRa
+namespace SplashShopper
 {
     /// <summary>
     /// Dialog that adds or renames one entry in a Names collection. Its mode comes from the static
@@ -121,10 +121,10 @@ namespace ElleRa
                         // Only a Names collection called "QuickList" offers to replace the
                         // existing entry. Any other duplicate just shows the exception message.
                         DialogResult result = MessageBox.Show("An QuickList with that name already exist. Would you like to override it with this one ?", "Duplicate QuickList", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                        if (result == DialogResult.OK)
+                        if (result == DialogResult.Yes)
                         {
-                            int id = GlobalElleRa.SplashDB.QuickLists.getID(textBox1.Text.Trim());
-                            GlobalElleRa.SplashDB.QuickLists.updateQuickList(id); ;
+                            int id = GlobalSplashShopper.SplashDB.QuickLists.getID(textBox1.Text.Trim());
+                            GlobalSplashShopper.SplashDB.QuickLists.updateQuickList(id); ;
                             Close();
                         }
                         textBox1.Focus();

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-namespace ElleRa
+namespace SplashShopper
 {
     /// <summary>
     /// Summary description for preferences.
@@ -163,7 +163,7 @@ namespace ElleRa
             // Completed needed items are cleared only when they are not meant to be shown.
             if (!activeList.ShowCompletedItemsInNeedview)
             {
-                GlobalElleRa.SplashDB.NeededItems.clearCompleted();
+                GlobalSplashShopper.SplashDB.NeededItems.clearCompleted();
             }
         }
 

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace ElleRa
+namespace SplashShopper
 {
 	/// <summary>
 	/// Dialog that picks which columns of the active list are shown. Any close other than Cancel

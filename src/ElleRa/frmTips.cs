@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace ElleRa
+namespace SplashShopper
 {
 	public class frmTips : System.Windows.Forms.Form
 	{

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using EvveRia;
 
-namespace ElleRa
+namespace SplashShopper
 {   
     public partial class frmTrialVersion : System.Windows.Forms.Form
     {
@@ -122,7 +122,7 @@ namespace ElleRa
 			this.label1.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold);
 			this.label1.Location = new System.Drawing.Point(18, 69);
 			this.label1.Size = new System.Drawing.Size(205, 20);
-			this.label1.Text = "ElleRa Version " + GlobalElleRa.sProdVersion;
+			this.label1.Text = "ElleRa Version " + GlobalSplashShopper.sProdVersion;
 			this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// expiryLabel
@@ -198,7 +198,7 @@ namespace ElleRa
 				// Both sides are cut to whole days. This assumes ExpiryTime is milliseconds from
 				// the DateTime epoch. Expiring later today gives 0, and tomorrow gives 1.
 				long expiresDays = registrationInfo.ExpiryTime/(24*60*60*1000);
-				long currentDays = DateTime.Now.Ticks/(DateTime.TicksPerMillisecond*24*60*60*1000); 
+				long currentDays = DateTime.Now.Ticks/(TimeSpan.TicksPerMillisecond*24*60*60*1000); 
 				diff = expiresDays - currentDays; 
 				// Every past day collapses to -1, the exact value callers test for expiry.
 				if (diff < 0)

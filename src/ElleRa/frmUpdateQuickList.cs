@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace ElleRa
+namespace SplashShopper
 {              
 	/// <summary>
 	/// Overwrites a chosen quick list with the items currently marked as needed.
@@ -22,7 +22,7 @@ namespace ElleRa
 
 			// The selector is created in code after InitializeComponent and bound to
 			// SplashDB.QuickLists.
-			comboBox1 = new ComboBox(false, false, false, false, false, "Quick Lists", GlobalElleRa.SplashDB.QuickLists, 31);
+			comboBox1 = new ComboBox(false, false, false, false, false, "Quick Lists", GlobalSplashShopper.SplashDB.QuickLists, 31);
 			comboBox1.Location = new Point(32,40);
 			comboBox1.Size = new Size(170,22);
 			Controls.Add(comboBox1);
@@ -78,11 +78,11 @@ namespace ElleRa
 		{
 			// With no quick lists, Ok does nothing and the form stays open. Cancel is then the
 			// only way out.
-			if (GlobalElleRa.SplashDB.QuickLists.count > 0)
+			if (GlobalSplashShopper.SplashDB.QuickLists.count > 0)
 			{
 				// The form refuses when no item is needed or completed. It still closes after the
 				// warning.
-				if (GlobalElleRa.SplashDB.NeededItems.nTotalNeededItems(NeededItems.CountOf.NeededAndCompletedItems) == 0)
+				if (GlobalSplashShopper.SplashDB.NeededItems.nTotalNeededItems(NeededItems.CountOf.NeededAndCompletedItems) == 0)
 				{
 					MessageBox.Show("You dont currently have any Items marked as needed. Mark the Items that you would like in your list and try again.", "Memorized Lists",
 						MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -96,7 +96,7 @@ namespace ElleRa
 					if (result == DialogResult.OK)
 					{
 						int quickListId = (int)comboBox1.SelectedValue;
-						QuickLists qlists = GlobalElleRa.SplashDB.QuickLists;
+						QuickLists qlists = GlobalSplashShopper.SplashDB.QuickLists;
 						qlists.updateQuickList(quickListId);
 					}
 				}

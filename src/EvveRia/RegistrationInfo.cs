@@ -19,7 +19,7 @@ namespace EvveRia {
 		}
 
 		public String getCurDir(){
-			return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 		}
 
 		public void load() {

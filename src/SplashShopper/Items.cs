@@ -2,7 +2,7 @@ namespace SplashShopper {
     using System;
     using System.ComponentModel;
     using System.Data;
-    using SplashShopperDataBase;
+    using static SplashShopperDataBase;
 
 
     /// <summary>

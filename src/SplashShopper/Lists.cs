@@ -1,6 +1,6 @@
 namespace SplashShopper {
     using System.Data;
-    using SplashShopperDataBase;
+    using static SplashShopperDataBase;
 
     /// <summary>
     /// Lists sorted by Name so getID can find them by name.

@@ -17,7 +17,7 @@ namespace SplashShopper
 			
 			// Adds the item filter to the shared static filter, so these rows are only the ones
 			// that pass both. For example, item 42 gives "<StaticFilter> and ItemID=42".
-			string newFilter = SplashShopper.Multiples.StaticFilter + " and ItemID=" + itemID;
+			string newFilter = this.StaticFilter + " and ItemID=" + itemID;
 			this.dv.RowFilter = newFilter;
 			this.itemID = itemID;
 		}

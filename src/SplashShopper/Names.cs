@@ -1,7 +1,7 @@
 namespace SplashShopper {
     using System.Data;
 
-    using SplashShopperDataBase;
+    using static SplashShopperDataBase;
 
     /// <summary>
     /// Uniquely named rows sorted by Name, which is what lets dv.Find search by name.

@@ -1,6 +1,6 @@
 namespace SplashShopper {
     using System.Data;
-    using SplashShopperDataBase;
+    using static SplashShopperDataBase;
 
     /// <summary>
     /// Items that are needed or completed, on top of the base filters.

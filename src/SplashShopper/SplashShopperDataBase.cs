@@ -421,7 +421,7 @@ namespace SplashShopper
 
 		public string getCurDir ()
 		{
-			return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 		}
 
 		/// <summary>

@@ -7,6 +7,7 @@ using System.Threading;using System.Xml;
 #endregion
 namespace SplashShopper
 {
+	using ImageButton = global::ImageButton.ImageButton;
 	/// <summary>
 	/// Summary description for frmIcons.
 	/// </summary>

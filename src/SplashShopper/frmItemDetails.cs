@@ -8,6 +8,7 @@ using System.Windows.Forms;
 
 namespace SplashShopper
 {
+	using ImageButton = global::ImageButton.ImageButton;
 	/// <summary>
 	/// Summary description for frmItemDetails.
 	/// </summary>

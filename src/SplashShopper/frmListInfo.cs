@@ -6,6 +6,7 @@ using System.Globalization;
 
 namespace SplashShopper 
 {
+	using ImageButton = global::ImageButton.ImageButton;
 	public class frmListInfo : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.MenuItem menuOk;

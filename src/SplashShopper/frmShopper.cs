@@ -182,6 +182,7 @@ namespace SplashShopper
                 this.cmboStore.Location = new Point(95, 24);
                 this.cmboStore.Size = new Size(103, 22);
                 this.Controls.Add(cmboStore);
+                cmboStore.BindingContext = this.BindingContext;
                 // The combo change handlers are attached only in frmShopper_Load, so these initial
                 // values do not trigger filtering. filterViews is called explicitly below.
                 cmboStore.SelectedValue = ComboBox.ALL_ID;
@@ -189,6 +190,7 @@ namespace SplashShopper
                 this.cmboCategories.Location = new Point(167, 24);
                 this.cmboCategories.Size = new Size(103, 22);
                 this.Controls.Add(cmboCategories);
+                cmboCategories.BindingContext = this.BindingContext;
                 this.cmboCategories.SelectedValue = ComboBox.ALL_ID;
                 // Checking these raises CheckedChanged, which calls the total methods. Those read
                 // activeList, so it must already be set.
@@ -1174,7 +1176,7 @@ namespace SplashShopper
             loadScreen.Refresh();
 
             // Create the main application form.
-            File.Create(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\AppStatus").Close();
+            File.Create(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\AppStatus").Close();
             // AppStatus exists only while the main form runs. It is created just above, closed at
             // once so the handle is released, and deleted in finally. A leftover file means a run
             // ended without reaching finally.
@@ -1191,7 +1193,7 @@ namespace SplashShopper
             }
             finally
             {
-                File.Delete(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\AppStatus");
+                File.Delete(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\AppStatus");
             }
 
         }
@@ -2317,7 +2319,7 @@ namespace SplashShopper
 
                 setValuesOfList(list);
 
-                String destPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                String destPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 destPath = destPath + "\\";
                 try
                 {
@@ -2352,9 +2354,9 @@ namespace SplashShopper
                     int listIndex = GlobalSplashShopper.SplashDB.Lists.getID(receivedData[1].ToString());
                     list = GlobalSplashShopper.SplashDB.Lists.getItemByPk(listIndex);
                     setValuesOfList(list);
-                    string filenametoBeRenamed = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\" + list.Name + ".xml";
+                    string filenametoBeRenamed = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\" + list.Name + ".xml";
                     if (isFileName(list.Name))
-                        File.Move(filenametoBeRenamed, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\" + list.ID + ".xml");
+                        File.Move(filenametoBeRenamed, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + list.ID + ".xml");
                     Cursor.Current = Cursors.Default;
                     GlobalSplashShopper.CanSync = true;
                 }

@@ -37,7 +37,7 @@ namespace SyncNotifier
 
 		public string getCurDir ()
 		{
-			return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\";
+			return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\";
 		}
 
 		public event Sync SyncStart

@@ -3,18 +3,18 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Reflection.Emit;
 
-namespace ElleRa
+namespace SplashShopper
 {
-	public class GlobalElleRa
+	public class GlobalSplashShopper
 	{
-		public GlobalElleRa()
+		public GlobalSplashShopper()
 		{
 		}
 
 		public static readonly string	sProdVersion				= "2.80";
 
 		public static ImageList			imageList1;
-		public static ElleRaDataBase SplashDB;
+		public static SplashShopperDataBase SplashDB;
 		public static long trialExpiryTime = 0;
 		public static bool isAppRegistered = false;
 		public static bool CanSync = false;
@@ -27,7 +27,7 @@ namespace ElleRa
 			// Data is saved before AppStatus is deleted and the application exits. If Save throws,
 			// neither later step runs.
 			SplashDB.Save();
-			File.Delete(Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\AppStatus");
+			File.Delete(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\AppStatus");
 			Application.Exit();
 		}
 	}
