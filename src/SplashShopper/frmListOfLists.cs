@@ -270,6 +270,7 @@ namespace SplashShopper
             this.Menu = this.mainMenu1;
             this.Text = "SplashShopper";
             this.Activated += new System.EventHandler(this.frmListOfLists_Activated);
+            this.EnabledChanged += new System.EventHandler(this.frmListOfLists_Activated);
             this.Load += new System.EventHandler(this.frmListOfLists_Load);
 
         }

@@ -568,6 +568,9 @@ namespace SplashShopper
                         if (rowIndex >= listNeededView.Items.Count)
                         {
                             row = new ListViewItem(colItems);
+                            // Mono raises ItemCheck when a shown row's Checked changes, so each
+                            // row is shown anew with its state already set.
+                            row.Checked = bCompleted;
                             listNeededView.Items.Add(row);
                         }
                         else
@@ -580,6 +583,9 @@ namespace SplashShopper
                                 else
                                     row.SubItems[i].Text = colItems[i];
                             }
+                            row = new ListViewItem(colItems);
+                            row.Checked = bCompleted;
+                            listNeededView.Items[rowIndex] = row;
                         }
                         if (bCompleted)
                         {
@@ -1595,6 +1601,7 @@ namespace SplashShopper
             this.Text = "SplashShopper";
             this.Deactivate += new System.EventHandler(this.frmShopper_Deactivate);
             this.Activated += new System.EventHandler(this.frmShopper_Activated);
+            this.EnabledChanged += new System.EventHandler(this.frmShopper_Activated);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmShopper_KeyDown);
             this.Load += new System.EventHandler(this.frmShopper_Load);
 
