@@ -50,6 +50,9 @@ namespace SplashShopper
             this.containsUnfiled = containsUnfiled_;
             this.containsUpdate = containsUpdate_;
 
+            // Mono binds the data source only once the combo has a BindingContext, and a
+            // SelectedValue set before that is lost.
+            this.BindingContext = new BindingContext();
             this.DataSource = names;
             this.DisplayMember = "Name";
             this.ValueMember = "ID";
@@ -67,6 +70,7 @@ namespace SplashShopper
             this.containsUnfiled = containsUnfiled_;
             this.containsUpdate = containsUpdate_;
 
+            this.BindingContext = new BindingContext();
             this.DataSource = lists;
             this.DisplayMember = "Name";
             this.ValueMember = "ID";

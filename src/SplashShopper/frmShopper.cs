@@ -182,7 +182,6 @@ namespace SplashShopper
                 this.cmboStore.Location = new Point(95, 24);
                 this.cmboStore.Size = new Size(103, 22);
                 this.Controls.Add(cmboStore);
-                cmboStore.BindingContext = this.BindingContext;
                 // The combo change handlers are attached only in frmShopper_Load, so these initial
                 // values do not trigger filtering. filterViews is called explicitly below.
                 cmboStore.SelectedValue = ComboBox.ALL_ID;
@@ -190,7 +189,6 @@ namespace SplashShopper
                 this.cmboCategories.Location = new Point(167, 24);
                 this.cmboCategories.Size = new Size(103, 22);
                 this.Controls.Add(cmboCategories);
-                cmboCategories.BindingContext = this.BindingContext;
                 this.cmboCategories.SelectedValue = ComboBox.ALL_ID;
                 // Checking these raises CheckedChanged, which calls the total methods. Those read
                 // activeList, so it must already be set.
@@ -1573,6 +1571,7 @@ namespace SplashShopper
             // 
             this.radioButton1.Location = new System.Drawing.Point(7, 28);
             this.radioButton1.Size = new System.Drawing.Size(37, 20);
+            this.radioButton1.Text = "All";
             this.radioButton1.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
             // 
             // radioButton3
@@ -1602,6 +1601,8 @@ namespace SplashShopper
             this.Deactivate += new System.EventHandler(this.frmShopper_Deactivate);
             this.Activated += new System.EventHandler(this.frmShopper_Activated);
             this.EnabledChanged += new System.EventHandler(this.frmShopper_Activated);
+            this.listAllView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmShopper_KeyDown);
+            this.listNeededView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmShopper_KeyDown);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmShopper_KeyDown);
             this.Load += new System.EventHandler(this.frmShopper_Load);
 
