@@ -171,6 +171,8 @@ namespace SplashShopper
                 {
                     SplashDB.loadList(listID);
                     activeList = SplashDB.ActiveList;
+                    // The list's tax may have changed in List Info since its items were read.
+                    SplashDB.broadcastTaxChange();
                 }
                 else
                 {
