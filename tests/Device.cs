@@ -16,6 +16,8 @@ namespace SplashShopper.Tests
 	/// </summary>
 	public static class Device
 	{
+		static ArrayList started = new ArrayList();
+
 		public static string ProgramDir
 		{
 			get { return Path.GetDirectoryName(typeof(SplashShopperDataBase).Assembly.Location); }
@@ -44,11 +46,18 @@ namespace SplashShopper.Tests
 		/// </summary>
 		public static frmListOfLists Start()
 		{
+			// One program runs at a time: the sync notifiers of earlier lists windows stop.
+			foreach (frmListOfLists earlier in started)
+			{
+				SyncNotifier.SyncNotifier notifier = Field<SyncNotifier.SyncNotifier>(earlier, "syncNotifier");
+				if (notifier != null) Field<System.Windows.Forms.Timer>(notifier, "timer").Enabled = false;
+			}
 			ClearData();
 			frmListOfLists lists = new frmListOfLists(new frmLoading());
 			Hashtable loaded = Field<Hashtable>(lists.SplashDB, "htLists");
 			for (int i = 0; i < 100 && loaded.ContainsValue(null); i++)
 				Thread.Sleep(50);
+			started.Add(lists);
 			return lists;
 		}
 
@@ -65,6 +74,15 @@ namespace SplashShopper.Tests
 			return shopper;
 		}
 
+		/// <summary>
+		/// Marks the named item of the active list needed, as a tap in the All view does.
+		/// </summary>
+		public static void Need(SplashShopperDataBase db, string name)
+		{
+			for (int i = 0; i < db.AllItems.count; i++)
+				if (db.AllItems.getItem(i).Name == name) db.AllItems.setItemNeed(i, true);
+		}
+
 		public static void ClearRecord()
 		{
 			Directory.CreateDirectory("/Windows");
@@ -75,7 +93,7 @@ namespace SplashShopper.Tests
 		/// Runs answer on the next modal window that opens (a dialog or a message box), from that
 		/// window's own message loop.
 		/// </summary>
-		public static void OnNextDialog(Action<Form> answer)
+		public static System.Windows.Forms.Timer OnNextDialog(Action<Form> answer)
 		{
 			ArrayList seen = new ArrayList();
 			foreach (Form f in Application.OpenForms)
@@ -92,6 +110,7 @@ namespace SplashShopper.Tests
 				answer(top);
 			};
 			t.Start();
+			return t;
 		}
 
 		/// <summary>
