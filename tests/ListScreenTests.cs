@@ -1,0 +1,312 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SplashShopper.Tests
+{
+	public class ListScreenTests
+	{
+		static string[] Names(ListView view)
+		{
+			string[] names = new string[view.Items.Count];
+			for (int i = 0; i < names.Length; i++)
+				names[i] = view.Items[i].Text;
+			return names;
+		}
+
+		/// <summary>
+		/// Selects one row, as a tap does.
+		/// </summary>
+		static void Select(ListView view, int index)
+		{
+			view.SelectedItems.Clear();
+			view.Items[index].Selected = true;
+		}
+
+		static TabControl Tabs(frmShopper shopper)
+		{
+			return Device.Field<TabControl>(shopper, "tabControl1");
+		}
+
+		static void Complete(SplashShopperDataBase db, string name, bool showCompleted)
+		{
+			db.ActiveList.beginEdit();
+			db.ActiveList.ShowCompletedItemsInNeedview = showCompleted;
+			db.ActiveList.endEdit();
+			for (int i = 0; i < db.AllItems.count; i++)
+			{
+				Item item = db.AllItems.getItem(i);
+				if (item.Name != name) continue;
+				item.beginEdit();
+				item.Completed = true;
+				item.Needed = false;
+				item.endEdit();
+			}
+		}
+
+		[Fact]
+		public void OpeningAListShowsItsItemsAndTheStoreAndCategoryFiltersWork()
+		{
+			frmShopper shopper = Device.Open(Device.Start(), 1);
+			Assert.Equal(ComboBox.ALL_ID, shopper.cmboStore.SelectedValue);
+			Assert.Equal(new string[] {"Apples", "Bread", "Milk"}, Names(shopper.listAllView));
+			shopper.cmboCategories.SelectedValue = 3;
+			Assert.Equal(new string[] {"Milk"}, Names(shopper.listAllView));
+			shopper.cmboCategories.SelectedValue = ComboBox.ALL_ID;
+			shopper.cmboStore.SelectedValue = ComboBox.UNFILED_ID;
+			Assert.Equal(3, shopper.listAllView.Items.Count);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void TheMenuTogglesBetweenTheAllAndNeedTabs()
+		{
+			frmShopper shopper = Device.Open(Device.Start(), 1);
+			Device.Click(shopper, "menuToggleView");
+			Assert.Equal(1, Tabs(shopper).SelectedIndex);
+			Assert.Equal(new string[] {"Apples", "Milk"}, Names(shopper.listNeededView));
+			Device.Click(shopper, "menuToggleView");
+			Assert.Equal(0, Tabs(shopper).SelectedIndex);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void TheTotalTabChoosesTheTotalsInTheTabTitles()
+		{
+			frmShopper shopper = Device.Open(Device.Start(), 1);
+			Assert.Equal("All", Device.Field<RadioButton>(shopper, "radioButton1").Text);
+			Assert.Equal("All (5.38)", Device.Field<TabPage>(shopper, "tabAll").Text);
+			Device.Field<RadioButton>(shopper, "radioButton2").Checked = true;
+			Assert.Equal("All (3.39)", Device.Field<TabPage>(shopper, "tabAll").Text);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void AHeaderClickSortsByThatColumnAndASecondClickReverses()
+		{
+			frmShopper shopper = Device.Open(Device.Start(), 1);
+			Device.Call(shopper.listAllView, "OnColumnClick", new ColumnClickEventArgs(1));
+			Assert.Equal(new string[] {"Bread", "Milk", "Apples"}, Names(shopper.listAllView));
+			Device.Call(shopper.listAllView, "OnColumnClick", new ColumnClickEventArgs(1));
+			Assert.Equal(new string[] {"Apples", "Milk", "Bread"}, Names(shopper.listAllView));
+			shopper.Close();
+		}
+
+		[Fact]
+		public void ATapInTheAllViewTogglesNeeded()
+		{
+			frmShopper shopper = Device.Open(Device.Start(), 1);
+			Select(shopper.listAllView, 1);
+			Device.Call(shopper.listAllView, "OnItemActivate", EventArgs.Empty);
+			Assert.Equal(3, shopper.SplashDB.NeededItems.count);
+			Device.Call(shopper.listAllView, "OnItemActivate", EventArgs.Empty);
+			Assert.Equal(2, shopper.SplashDB.NeededItems.count);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void ATickInTheNeedViewClearsCompletesOrDeletesTheItem()
+		{
+			frmListOfLists lists = Device.Start();
+			frmShopper shopper = Device.Open(lists, 1);
+			Tabs(shopper).SelectedIndex = 1;
+			shopper.listNeededView.Items[0].Checked = true;
+			Assert.Equal(new string[] {"Milk"}, Names(shopper.listNeededView));
+			Assert.False(shopper.listNeededView.Items[0].Checked);
+			Assert.False(shopper.SplashDB.AllItems.getItem(0).Needed);
+
+			Complete(shopper.SplashDB, "Bread", true);
+			shopper.needPopulateNeededView = true;
+			shopper.populateNeededView();
+			shopper.listNeededView.Items[1].Checked = true;
+			Assert.True(shopper.listNeededView.Items[1].Checked);
+			Assert.True(shopper.SplashDB.AllItems.getItem(2).Completed);
+
+			Item bread = shopper.SplashDB.AllItems.getItem(1);
+			bread.beginEdit();
+			bread.AutoDelete = true;
+			bread.Completed = false;
+			bread.Needed = true;
+			bread.endEdit();
+			Complete(shopper.SplashDB, "Milk", false);
+			shopper.needPopulateNeededView = true;
+			shopper.populateNeededView();
+			shopper.listNeededView.Items[0].Checked = true;
+			Tabs(shopper).SelectedIndex = 0;
+			Assert.Equal(new string[] {"Apples", "Milk"}, Names(shopper.listAllView));
+			shopper.Close();
+		}
+
+		[Fact]
+		public void TheNeedTabShowsCompletedItemsTickedWithoutChangingThem()
+		{
+			frmListOfLists lists = Device.Start();
+			lists.SplashDB.loadList(1);
+			Complete(lists.SplashDB, "Milk", true);
+			frmShopper shopper = Device.Open(lists, 1);
+			Tabs(shopper).SelectedIndex = 1;
+			Assert.Equal(new string[] {"Apples", "Milk"}, Names(shopper.listNeededView));
+			Assert.True(shopper.listNeededView.Items[1].Checked);
+			Assert.False(shopper.listNeededView.Items[0].Checked);
+			Assert.True(shopper.SplashDB.NeededItems.getItem(1).Completed);
+			Assert.False(shopper.SplashDB.NeededItems.getItem(0).Completed);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void GotoBottomAndGotoTopSelectTheLastAndFirstItem()
+		{
+			frmShopper shopper = Device.Open(Device.Start(), 1);
+			Device.Click(shopper, "menuGotoBottom");
+			Assert.True(shopper.listAllView.Items[2].Selected);
+			Device.Click(shopper, "menuGotoTop");
+			Assert.True(shopper.listAllView.Items[0].Selected);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void MarkAllNeededAndUnneededAfterTheirConfirmation()
+		{
+			frmShopper shopper = Device.Open(Device.Start(), 1);
+			Device.Answer(DialogResult.Cancel);
+			Device.Click(shopper, "menuMarkNeeded");
+			Assert.Equal(2, shopper.SplashDB.NeededItems.count);
+			Device.Answer(DialogResult.OK);
+			Device.Click(shopper, "menuMarkNeeded");
+			Assert.Equal(3, shopper.SplashDB.NeededItems.count);
+			Device.Answer(DialogResult.OK);
+			Device.Click(shopper, "menuMarkUnneeded");
+			Assert.Equal(0, shopper.SplashDB.NeededItems.count);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void MarkAllCompletedAndUncompletedOnTheNeedTab()
+		{
+			frmListOfLists lists = Device.Start();
+			lists.SplashDB.loadList(1);
+			Complete(lists.SplashDB, "Bread", true);
+			frmShopper shopper = Device.Open(lists, 1);
+			Tabs(shopper).SelectedIndex = 1;
+			Device.Answer(DialogResult.OK);
+			Device.Click(shopper, "menuMarkUnneeded");
+			Assert.Equal(0, shopper.SplashDB.NeededItems.nTotalNeededItems(NeededItems.CountOf.CompletedItems));
+			Device.Answer(DialogResult.OK);
+			Device.Click(shopper, "menuMarkNeeded");
+			Assert.Equal(3, shopper.SplashDB.NeededItems.nTotalNeededItems(NeededItems.CountOf.CompletedItems));
+			shopper.Close();
+		}
+
+		[Fact]
+		public void DeleteUnneededAndClearCompletedAfterTheirConfirmation()
+		{
+			frmListOfLists lists = Device.Start();
+			lists.SplashDB.loadList(1);
+			Complete(lists.SplashDB, "Milk", true);
+			frmShopper shopper = Device.Open(lists, 1);
+			Tabs(shopper).SelectedIndex = 1;
+			Device.Answer(DialogResult.OK);
+			Device.Click(shopper, "menuDeleteUnneeded");
+			Assert.Equal(new string[] {"Apples"}, Names(shopper.listNeededView));
+			Tabs(shopper).SelectedIndex = 0;
+			Assert.Equal(3, shopper.listAllView.Items.Count);
+			Device.Answer(DialogResult.OK);
+			Device.Click(shopper, "menuDeleteUnneeded");
+			Assert.Equal(new string[] {"Apples"}, Names(shopper.listAllView));
+			shopper.Close();
+		}
+
+		[Fact]
+		public void PreferencesHideTheTotalTabAndClearCompletedItems()
+		{
+			frmListOfLists lists = Device.Start();
+			lists.SplashDB.loadList(1);
+			Complete(lists.SplashDB, "Milk", true);
+			frmShopper shopper = Device.Open(lists, 1);
+			Device.OnNextDialog(delegate(Form prefs)
+			{
+				Device.Field<CheckBox>(prefs, "chkPref1").Checked = false;
+				Device.Field<CheckBox>(prefs, "chkPref4").Checked = false;
+				Device.Click(prefs, "okMenu");
+			});
+			Device.Click(shopper, "menuPreferences");
+			Assert.Equal(2, Tabs(shopper).TabPages.Count);
+			Assert.Equal(1, shopper.SplashDB.NeededItems.count);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void ShowColumnsShowsTheChosenColumnsAndSaveKeepsTheirWidths()
+		{
+			frmListOfLists lists = Device.Start();
+			frmShopper shopper = Device.Open(lists, 1);
+			Device.OnNextDialog(delegate(Form columns)
+			{
+				Device.Field<CheckBox>(columns, "chkStore").Checked = true;
+				Device.Click(columns, "okMenu");
+			});
+			Device.Click(shopper, "menuShowColumns");
+			Assert.Equal("Store", shopper.listAllView.Columns[1].Text);
+			Assert.Equal("Unfiled", shopper.listAllView.Items[0].SubItems[1].Text);
+			shopper.listAllView.Columns[0].Width = 90;
+			Device.Click(shopper, "menuSave");
+			SplashShopperDataBase saved = new SplashShopperDataBase();
+			saved.load();
+			Assert.Equal(90, saved.Lists.getItemByPk(1).AllViewItemWidth);
+			Assert.True(saved.Lists.getItemByPk(1).ShowColumnStore);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void FontChangesBothViewsAndIsKeptInTheList()
+		{
+			frmShopper shopper = Device.Open(Device.Start(), 1);
+			Device.OnNextDialog(delegate(Form font)
+			{
+				Device.Field<System.Windows.Forms.ComboBox>(font, "cmboName").SelectedItem = "Courier New";
+				Device.Field<System.Windows.Forms.ComboBox>(font, "cmboSize").SelectedItem = "12";
+				Device.Field<CheckBox>(font, "chkBold").Checked = true;
+				Device.Click(font, "okMenu");
+			});
+			Device.Click(shopper, "menuFont");
+			Assert.Equal("Courier New", shopper.activeList.FontName);
+			Assert.Equal(12, shopper.activeList.FontSize);
+			Assert.Equal((int)FontStyle.Bold, shopper.activeList.FontStyle);
+			Assert.Equal(12, shopper.listNeededView.Font.Size);
+			Assert.True(shopper.listAllView.Font.Bold);
+			Assert.False(shopper.isPrefs);
+			shopper.Close();
+		}
+
+		[Fact]
+		public void BackSavesTheListAndClosesTheScreen()
+		{
+			frmListOfLists lists = Device.Start();
+			frmShopper shopper = Device.Open(lists, 1);
+			Device.Need(lists.SplashDB, "Bread");
+			Device.Click(shopper, "menuBack");
+			Application.DoEvents();
+			Assert.False(shopper.Visible);
+			SplashShopperDataBase saved = new SplashShopperDataBase();
+			saved.load();
+			Assert.Equal(3, saved.Lists.getItemByPk(1).nNeededItems);
+		}
+
+		[Fact]
+		public void TheRightKeyInAListViewEditsTheSelectedItem()
+		{
+			frmShopper shopper = Device.Open(Device.Start(), 1);
+			Select(shopper.listAllView, 1);
+			string edited = null;
+			Device.OnNextDialog(delegate(Form details)
+			{
+				edited = Device.Field<TextBox>(details, "textItem").Text;
+				Device.Click(details, "menuItem2");
+			});
+			Device.Call(shopper.listAllView, "OnKeyDown", new KeyEventArgs(Keys.Right));
+			Assert.Equal("Bread", edited);
+			shopper.Close();
+		}
+	}
+}
