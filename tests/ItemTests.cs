@@ -96,13 +96,17 @@ namespace SplashShopper.Tests
 		}
 
 		[Fact]
-		public void AnItemInSeveralStoresShowsUnderEachStoresFilter()
+		public void AnItemInSeveralStoresShowsUnderEachStoresFilterWithThatStoresPrice()
 		{
 			frmListOfLists lists = Device.Start();
 			lists.SplashDB.loadList(1);
 			int a = lists.SplashDB.Stores.add("Store A");
 			int b = lists.SplashDB.Stores.add("Store B");
 			lists.SplashDB.Stores.add("Store C");
+			List groceries = lists.SplashDB.ActiveList;
+			groceries.beginEdit();
+			groceries.TrackPerStorePrices = true;
+			groceries.endEdit();
 			frmShopper shopper = Device.Open(lists, 1);
 			Select(shopper.listAllView, 0);
 			Device.OnNextDialog(delegate(Form details)
@@ -111,6 +115,8 @@ namespace SplashShopper.Tests
 				{
 					Device.Field<ComboBox>(multiple, "cmboStore1").SelectedValue = a;
 					Device.Field<ComboBox>(multiple, "cmboStore2").SelectedValue = b;
+					Device.Field<TextBox>(multiple, "textPrice1").Text = "2";
+					Device.Field<TextBox>(multiple, "textPrice2").Text = "3";
 					Device.Click(multiple, "menuOk");
 				});
 				Combo(details, "cmboStore").SelectedValue = ComboBox.MULTIPLE_ID;
@@ -119,8 +125,10 @@ namespace SplashShopper.Tests
 			Device.Click(shopper, "menuEditItem");
 			shopper.cmboStore.SelectedValue = a;
 			Assert.Equal(new string[] {"Apples"}, Names(shopper.listAllView));
+			Assert.Equal("2.00", shopper.listAllView.Items[0].SubItems[2].Text);
 			shopper.cmboStore.SelectedValue = b;
 			Assert.Equal(new string[] {"Apples"}, Names(shopper.listAllView));
+			Assert.Equal("3.00", shopper.listAllView.Items[0].SubItems[2].Text);
 			shopper.cmboStore.SelectedValue = lists.SplashDB.Stores.getID("Store C");
 			Assert.Empty(Names(shopper.listAllView));
 			shopper.Close();
