@@ -83,6 +83,23 @@ namespace SplashShopper.Tests
 				if (db.AllItems.getItem(i).Name == name) db.AllItems.setItemNeed(i, true);
 		}
 
+		public static string[] Names(ListView view)
+		{
+			string[] names = new string[view.Items.Count];
+			for (int i = 0; i < names.Length; i++)
+				names[i] = view.Items[i].Text;
+			return names;
+		}
+
+		/// <summary>
+		/// Selects one row, as a tap does.
+		/// </summary>
+		public static void Select(ListView view, int index)
+		{
+			view.SelectedItems.Clear();
+			view.Items[index].Selected = true;
+		}
+
 		public static void ClearRecord()
 		{
 			Directory.CreateDirectory("/Windows");

@@ -6,20 +6,6 @@ namespace SplashShopper.Tests
 {
 	public class ItemTests
 	{
-		static string[] Names(ListView view)
-		{
-			string[] names = new string[view.Items.Count];
-			for (int i = 0; i < names.Length; i++)
-				names[i] = view.Items[i].Text;
-			return names;
-		}
-
-		static void Select(ListView view, int index)
-		{
-			view.SelectedItems.Clear();
-			view.Items[index].Selected = true;
-		}
-
 		static ComboBox Combo(Form form, string name)
 		{
 			ComboBox combo = Device.Field<ComboBox>(form, name);
@@ -47,7 +33,7 @@ namespace SplashShopper.Tests
 			});
 			Device.Click(shopper, "menuNewItem");
 			Assert.Equal("Need Name", said);
-			Assert.Equal(new string[] {"Apples", "Bread", "Eggs", "Milk"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Apples", "Bread", "Eggs", "Milk"}, Device.Names(shopper.listAllView));
 			Item eggs = shopper.SplashDB.AllItems.getItem(2);
 			Assert.Equal("Dairy", eggs.Category);
 			Assert.Equal(3.0, eggs.Price * eggs.Qty);
@@ -61,7 +47,7 @@ namespace SplashShopper.Tests
 		public void EditItemChangesItAndTheRecentItemsMenuFillsTheName()
 		{
 			frmShopper shopper = Device.Open(Device.Start(), 1);
-			Select(shopper.listAllView, 1);
+			Device.Select(shopper.listAllView, 1);
 			Device.OnNextDialog(delegate(Form details)
 			{
 				Device.Field<TextBox>(details, "textItem").Text = "Rye Bread";
@@ -88,10 +74,10 @@ namespace SplashShopper.Tests
 		public void DeleteItemRemovesTheSelectedItem()
 		{
 			frmShopper shopper = Device.Open(Device.Start(), 1);
-			Select(shopper.listAllView, 1);
+			Device.Select(shopper.listAllView, 1);
 			Device.Answer(DialogResult.OK);
 			Device.Click(shopper, "menuDeleteItem");
-			Assert.Equal(new string[] {"Apples", "Milk"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Apples", "Milk"}, Device.Names(shopper.listAllView));
 			shopper.Close();
 		}
 
@@ -108,7 +94,7 @@ namespace SplashShopper.Tests
 			groceries.TrackPerStorePrices = true;
 			groceries.endEdit();
 			frmShopper shopper = Device.Open(lists, 1);
-			Select(shopper.listAllView, 0);
+			Device.Select(shopper.listAllView, 0);
 			Device.OnNextDialog(delegate(Form details)
 			{
 				Device.OnNextDialog(delegate(Form multiple)
@@ -124,13 +110,13 @@ namespace SplashShopper.Tests
 			});
 			Device.Click(shopper, "menuEditItem");
 			shopper.cmboStore.SelectedValue = a;
-			Assert.Equal(new string[] {"Apples"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Apples"}, Device.Names(shopper.listAllView));
 			Assert.Equal("2.00", shopper.listAllView.Items[0].SubItems[2].Text);
 			shopper.cmboStore.SelectedValue = b;
-			Assert.Equal(new string[] {"Apples"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Apples"}, Device.Names(shopper.listAllView));
 			Assert.Equal("3.00", shopper.listAllView.Items[0].SubItems[2].Text);
 			shopper.cmboStore.SelectedValue = lists.SplashDB.Stores.getID("Store C");
-			Assert.Empty(Names(shopper.listAllView));
+			Assert.Empty(Device.Names(shopper.listAllView));
 			shopper.Close();
 		}
 

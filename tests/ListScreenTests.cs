@@ -7,23 +7,9 @@ namespace SplashShopper.Tests
 {
 	public class ListScreenTests
 	{
-		static string[] Names(ListView view)
-		{
-			string[] names = new string[view.Items.Count];
-			for (int i = 0; i < names.Length; i++)
-				names[i] = view.Items[i].Text;
-			return names;
-		}
-
 		/// <summary>
 		/// Selects one row, as a tap does.
 		/// </summary>
-		static void Select(ListView view, int index)
-		{
-			view.SelectedItems.Clear();
-			view.Items[index].Selected = true;
-		}
-
 		static TabControl Tabs(frmShopper shopper)
 		{
 			return Device.Field<TabControl>(shopper, "tabControl1");
@@ -50,9 +36,9 @@ namespace SplashShopper.Tests
 		{
 			frmShopper shopper = Device.Open(Device.Start(), 1);
 			Assert.Equal(ComboBox.ALL_ID, shopper.cmboStore.SelectedValue);
-			Assert.Equal(new string[] {"Apples", "Bread", "Milk"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Apples", "Bread", "Milk"}, Device.Names(shopper.listAllView));
 			shopper.cmboCategories.SelectedValue = 3;
-			Assert.Equal(new string[] {"Milk"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Milk"}, Device.Names(shopper.listAllView));
 			shopper.cmboCategories.SelectedValue = ComboBox.ALL_ID;
 			shopper.cmboStore.SelectedValue = ComboBox.UNFILED_ID;
 			Assert.Equal(3, shopper.listAllView.Items.Count);
@@ -65,7 +51,7 @@ namespace SplashShopper.Tests
 			frmShopper shopper = Device.Open(Device.Start(), 1);
 			Device.Click(shopper, "menuToggleView");
 			Assert.Equal(1, Tabs(shopper).SelectedIndex);
-			Assert.Equal(new string[] {"Apples", "Milk"}, Names(shopper.listNeededView));
+			Assert.Equal(new string[] {"Apples", "Milk"}, Device.Names(shopper.listNeededView));
 			Device.Click(shopper, "menuToggleView");
 			Assert.Equal(0, Tabs(shopper).SelectedIndex);
 			shopper.Close();
@@ -87,9 +73,9 @@ namespace SplashShopper.Tests
 		{
 			frmShopper shopper = Device.Open(Device.Start(), 1);
 			Device.Call(shopper.listAllView, "OnColumnClick", new ColumnClickEventArgs(1));
-			Assert.Equal(new string[] {"Bread", "Milk", "Apples"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Bread", "Milk", "Apples"}, Device.Names(shopper.listAllView));
 			Device.Call(shopper.listAllView, "OnColumnClick", new ColumnClickEventArgs(1));
-			Assert.Equal(new string[] {"Apples", "Milk", "Bread"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Apples", "Milk", "Bread"}, Device.Names(shopper.listAllView));
 			shopper.Close();
 		}
 
@@ -97,7 +83,7 @@ namespace SplashShopper.Tests
 		public void ATapInTheAllViewTogglesNeeded()
 		{
 			frmShopper shopper = Device.Open(Device.Start(), 1);
-			Select(shopper.listAllView, 1);
+			Device.Select(shopper.listAllView, 1);
 			Device.Call(shopper.listAllView, "OnItemActivate", EventArgs.Empty);
 			Assert.Equal(3, shopper.SplashDB.NeededItems.count);
 			Device.Call(shopper.listAllView, "OnItemActivate", EventArgs.Empty);
@@ -112,7 +98,7 @@ namespace SplashShopper.Tests
 			frmShopper shopper = Device.Open(lists, 1);
 			Tabs(shopper).SelectedIndex = 1;
 			shopper.listNeededView.Items[0].Checked = true;
-			Assert.Equal(new string[] {"Milk"}, Names(shopper.listNeededView));
+			Assert.Equal(new string[] {"Milk"}, Device.Names(shopper.listNeededView));
 			Assert.False(shopper.listNeededView.Items[0].Checked);
 			Assert.False(shopper.SplashDB.AllItems.getItem(0).Needed);
 
@@ -134,7 +120,7 @@ namespace SplashShopper.Tests
 			shopper.populateNeededView();
 			shopper.listNeededView.Items[0].Checked = true;
 			Tabs(shopper).SelectedIndex = 0;
-			Assert.Equal(new string[] {"Apples", "Milk"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Apples", "Milk"}, Device.Names(shopper.listAllView));
 			shopper.Close();
 		}
 
@@ -146,7 +132,7 @@ namespace SplashShopper.Tests
 			Complete(lists.SplashDB, "Milk", true);
 			frmShopper shopper = Device.Open(lists, 1);
 			Tabs(shopper).SelectedIndex = 1;
-			Assert.Equal(new string[] {"Apples", "Milk"}, Names(shopper.listNeededView));
+			Assert.Equal(new string[] {"Apples", "Milk"}, Device.Names(shopper.listNeededView));
 			Assert.True(shopper.listNeededView.Items[1].Checked);
 			Assert.False(shopper.listNeededView.Items[0].Checked);
 			Assert.True(shopper.SplashDB.NeededItems.getItem(1).Completed);
@@ -208,12 +194,12 @@ namespace SplashShopper.Tests
 			Tabs(shopper).SelectedIndex = 1;
 			Device.Answer(DialogResult.OK);
 			Device.Click(shopper, "menuDeleteUnneeded");
-			Assert.Equal(new string[] {"Apples"}, Names(shopper.listNeededView));
+			Assert.Equal(new string[] {"Apples"}, Device.Names(shopper.listNeededView));
 			Tabs(shopper).SelectedIndex = 0;
 			Assert.Equal(3, shopper.listAllView.Items.Count);
 			Device.Answer(DialogResult.OK);
 			Device.Click(shopper, "menuDeleteUnneeded");
-			Assert.Equal(new string[] {"Apples"}, Names(shopper.listAllView));
+			Assert.Equal(new string[] {"Apples"}, Device.Names(shopper.listAllView));
 			shopper.Close();
 		}
 
@@ -297,7 +283,7 @@ namespace SplashShopper.Tests
 		public void TheRightKeyInAListViewEditsTheSelectedItem()
 		{
 			frmShopper shopper = Device.Open(Device.Start(), 1);
-			Select(shopper.listAllView, 1);
+			Device.Select(shopper.listAllView, 1);
 			string edited = null;
 			Device.OnNextDialog(delegate(Form details)
 			{
