@@ -97,17 +97,24 @@ namespace SplashShopper.Tests
 			frmListOfLists lists = Device.Start();
 			frmShopper shopper = Device.Open(lists, 1);
 			Tabs(shopper).SelectedIndex = 1;
-			shopper.listNeededView.Items[0].Checked = true;
-			Assert.Equal(new string[] {"Milk"}, Device.Names(shopper.listNeededView));
+			// The last row, which the handler takes out of the view.
+			shopper.listNeededView.Items[1].Checked = true;
+			Application.DoEvents();
+			Assert.Equal(new string[] {"Apples"}, Device.Names(shopper.listNeededView));
 			Assert.False(shopper.listNeededView.Items[0].Checked);
-			Assert.False(shopper.SplashDB.AllItems.getItem(0).Needed);
+			Assert.False(shopper.SplashDB.AllItems.getItem(2).Needed);
+			Assert.Equal("Need (2.50)", Device.Field<TabPage>(shopper, "tabNeeded").Text);
 
 			Complete(shopper.SplashDB, "Bread", true);
 			shopper.needPopulateNeededView = true;
 			shopper.populateNeededView();
-			shopper.listNeededView.Items[1].Checked = true;
-			Assert.True(shopper.listNeededView.Items[1].Checked);
-			Assert.True(shopper.SplashDB.AllItems.getItem(2).Completed);
+			shopper.listNeededView.Items[0].Checked = true;
+			Application.DoEvents();
+			Assert.True(shopper.listNeededView.Items[0].Checked);
+			Assert.True(shopper.SplashDB.AllItems.getItem(0).Completed);
+			shopper.listNeededView.Items[1].Checked = false;
+			Application.DoEvents();
+			Assert.True(shopper.SplashDB.AllItems.getItem(1).Needed);
 
 			Item bread = shopper.SplashDB.AllItems.getItem(1);
 			bread.beginEdit();
@@ -118,7 +125,8 @@ namespace SplashShopper.Tests
 			Complete(shopper.SplashDB, "Milk", false);
 			shopper.needPopulateNeededView = true;
 			shopper.populateNeededView();
-			shopper.listNeededView.Items[0].Checked = true;
+			shopper.listNeededView.Items[1].Checked = true;
+			Application.DoEvents();
 			Tabs(shopper).SelectedIndex = 0;
 			Assert.Equal(new string[] {"Apples", "Milk"}, Device.Names(shopper.listAllView));
 			shopper.Close();

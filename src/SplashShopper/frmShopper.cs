@@ -1768,9 +1768,10 @@ namespace SplashShopper
 
         private void listNeededView_ItemCheck(object sender, ItemCheckEventArgs e)
         {
-            // The handler detaches itself first so that the Checked changes made below, and those
-            // made when populateNeededView repaints, do not call it again while an item is being
-            // updated. The finally block reattaches it even when an exception escapes.
+            // The handler detaches itself first so that the Checked changes made below do not call
+            // it again while an item is being updated. The finally block reattaches it even when an
+            // exception escapes. The view is repainted after the tap's own Checked change is done:
+            // Mono goes on using the row after this handler, so it must still be in the view.
             this.listNeededView.ItemCheck -= new System.Windows.Forms.ItemCheckEventHandler(this.listNeededView_ItemCheck);
             try
             {
@@ -1789,7 +1790,7 @@ namespace SplashShopper
                     this.needPopulateAllView = true;
                     this.needPopulateNeededView = true;
                     this.populateAllView();
-                    this.populateNeededView();
+                    this.BeginInvoke(new MethodInvoker(this.populateNeededView));
                     this.showAllTotal();
                     this.showNeededTotal();
                 }
@@ -1814,7 +1815,7 @@ namespace SplashShopper
                         needPopulateAllView = true;
                         needPopulateNeededView = true;
                         populateAllView();
-                        populateNeededView();
+                        BeginInvoke(new MethodInvoker(populateNeededView));
                         showAllTotal();
                         showNeededTotal();
                     }
@@ -1836,7 +1837,7 @@ namespace SplashShopper
                         this.needPopulateAllView = true;
                         this.needPopulateNeededView = true;
                         this.populateAllView();
-                        this.populateNeededView();
+                        this.BeginInvoke(new MethodInvoker(this.populateNeededView));
                     }
                 }
             }
