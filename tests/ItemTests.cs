@@ -24,6 +24,19 @@ namespace SplashShopper.Tests
 				Device.Call(details, "validateFields");
 				said = box.ToString();
 				Device.Field<TextBox>(details, "textItem").Text = "Eggs";
+				Device.OnNextDialog(delegate(Form edit)
+				{
+					Device.OnNextDialog(delegate(Form name)
+					{
+						Device.Field<TextBox>(name, "textBox1").Text = "FreshMart";
+						Device.Click(name, "menuOk");
+					});
+					Device.Click(edit, "menuNew");
+					Device.Click(edit, "menuDone");
+				});
+				ComboBox store = Combo(details, "cmboStore");
+				store.SelectedValue = ComboBox.EDIT_ID;
+				store.SelectedValue = shopper.SplashDB.Stores.getID("FreshMart");
 				Combo(details, "cmboCategories").SelectedValue = 3;
 				Device.Field<TextBox>(details, "textQty").Text = "2";
 				Device.Field<TextBox>(details, "txtPrice").Text = "1.5";
@@ -36,6 +49,8 @@ namespace SplashShopper.Tests
 			Assert.Equal(new string[] {"Apples", "Bread", "Eggs", "Milk"}, Device.Names(shopper.listAllView));
 			Item eggs = shopper.SplashDB.AllItems.getItem(2);
 			Assert.Equal("Dairy", eggs.Category);
+			Assert.Equal("FreshMart", eggs.Store);
+			Assert.Equal(ComboBox.ALL_ID, shopper.cmboStore.SelectedValue);
 			Assert.Equal(3.0, eggs.Price * eggs.Qty);
 			Assert.True(eggs.IsCoupon);
 			Assert.Equal("brown", eggs.Note);

@@ -113,6 +113,24 @@ namespace SplashShopper
             }
         }
 
+        /// <summary>
+        /// Mono refills the items whenever the table behind the view changes and drops the
+        /// selection, which the device keeps; the row that was selected is selected again.
+        /// </summary>
+        protected override void SetItemsCore(System.Collections.IList value)
+        {
+            object selected = this.SelectedItem == null ? null : ((System.Data.DataRowView)this.SelectedItem)["ID"];
+            base.SetItemsCore(value);
+            if (selected != null && this.SelectedIndex == -1)
+            {
+                // Selecting it again is no new choice, so no host handler runs.
+                bool handling = this.initialized;
+                this.initialized = false;
+                this.SelectedValue = selected;
+                this.initialized = handling;
+            }
+        }
+
         protected virtual void OnCallMultForm(EventArgs e)
         {
             if (callMultForm != null)

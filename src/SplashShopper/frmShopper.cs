@@ -2765,14 +2765,8 @@ namespace SplashShopper
         /// </summary>
         private void menuSave_Click(object sender, EventArgs e)
         {
-            // Under Mono, saving resets the combos' bindings and drops their selection, so their
-            // handlers are off while it runs and the filters are bound anew afterwards.
-            this.cmboStore.EnableEventHandler = false;
-            this.cmboCategories.EnableEventHandler = false;
             this.saveListPreferences();
             GlobalSplashShopper.SplashDB.Save();
-            populateStores();
-            populateCategories();
         }
 
 
