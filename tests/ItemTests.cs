@@ -234,6 +234,7 @@ namespace SplashShopper.Tests
 			Device.Call(quickLists, "OnPopup", EventArgs.Empty);
 			Device.Field<MenuItem>(shopper, "applyQuickList").MenuItems[0].PerformClick();
 			Assert.Equal(3, db.NeededItems.count);
+			Assert.Equal("Need (5.38)", Device.Field<TabPage>(shopper, "tabNeeded").Text);
 			shopper.Close();
 		}
 
@@ -258,12 +259,14 @@ namespace SplashShopper.Tests
 			Assert.Equal("Monthly", db.QuickLists[0]);
 
 			Device.Need(db, "Bread");
+			Device.OnNextDialog(delegate(Form update)
+			{
+				Assert.IsType<frmUpdateQuickList>(update);
+				Device.Field<ComboBox>(update, "comboBox1").SelectedValue = db.QuickLists.getID("Monthly");
+				Device.Answer(DialogResult.OK);
+				Device.Click(update, "menuOk");
+			});
 			Device.Click(shopper, "updateQuickList");
-			Form update = Application.OpenForms[Application.OpenForms.Count - 1];
-			Assert.IsType<frmUpdateQuickList>(update);
-			Device.Field<ComboBox>(update, "comboBox1").SelectedValue = db.QuickLists.getID("Monthly");
-			Device.Answer(DialogResult.OK);
-			Device.Click(update, "menuOk");
 			db.NeededItems.markAllUnneeded();
 			db.QuickLists.applyQuickList(db.QuickLists.getID("Monthly"));
 			Assert.Equal(3, db.NeededItems.count);

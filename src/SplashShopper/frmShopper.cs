@@ -2247,6 +2247,8 @@ namespace SplashShopper
             this.needPopulateNeededView = true;
             this.populateAllView();
             this.populateNeededView();
+            this.showAllTotal();
+            this.showNeededTotal();
         }
 
         private void updateQuickList_Click(object sender, System.EventArgs e)
@@ -2257,7 +2259,7 @@ namespace SplashShopper
                 {
                     GlobalSplashShopper.CanSync = false;
                     frmUpdateQuickList frm = new frmUpdateQuickList();
-                    frm.Show();
+                    frm.ShowDialog();
                     GlobalSplashShopper.CanSync = true;
                     return;
                 }
