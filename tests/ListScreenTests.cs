@@ -154,6 +154,14 @@ namespace SplashShopper.Tests
 			frmShopper shopper = Device.Open(Device.Start(), 1);
 			Device.Click(shopper, "menuGotoBottom");
 			Assert.True(shopper.listAllView.Items[2].Selected);
+			string edited = null;
+			Device.OnNextDialog(delegate(Form details)
+			{
+				edited = Device.Field<TextBox>(details, "textItem").Text;
+				Device.Click(details, "menuItem2");
+			});
+			Device.Click(shopper, "menuEditItem");
+			Assert.Equal("Milk", edited);
 			Device.Click(shopper, "menuGotoTop");
 			Assert.True(shopper.listAllView.Items[0].Selected);
 			shopper.Close();

@@ -116,18 +116,30 @@ namespace SplashShopper.Tests
 		}
 
 		[Fact]
-		public void ExitSavesTheDataAndRemovesAppStatus()
+		public void ExitFromAnOpenListSavesTheDataRemovesAppStatusAndEndsTheProgram()
 		{
 			frmListOfLists lists = Device.Start();
 			string appStatus = Path.Combine(Device.ProgramDir, "AppStatus");
 			File.Create(appStatus).Close();
-			lists.SplashDB.loadList(1);
-			Device.Need(lists.SplashDB, "Bread");
-			GlobalSplashShopper.exitApp();
-			// Application.Exit also ends the next message loop this test process runs.
-			System.Windows.Forms.Timer close = Device.OnNextDialog(delegate(Form f) { f.Close(); });
-			new Form().ShowDialog();
-			close.Stop();
+			lists.Show();
+			Device.OnNextDialog(delegate(Form shopper)
+			{
+				Device.Need(lists.SplashDB, "Bread");
+				Device.Click(shopper, "menuExit");
+			});
+			System.Windows.Forms.Timer open = new System.Windows.Forms.Timer();
+			open.Tick += delegate { open.Stop(); Row(lists, "Groceries").Selected = true; Device.Click(lists, "menuOpenList"); };
+			open.Start();
+			// The program's message loop; the guard ends it if Exit does not.
+			bool ended = true;
+			System.Windows.Forms.Timer guard = new System.Windows.Forms.Timer();
+			guard.Interval = 10000;
+			guard.Tick += delegate { guard.Stop(); ended = false; Application.Exit(); };
+			guard.Start();
+			Application.Run(new ApplicationContext());
+			guard.Stop();
+			Assert.True(ended);
+			Assert.True(lists.IsDisposed);
 			Assert.False(File.Exists(appStatus));
 			SplashShopperDataBase again = new SplashShopperDataBase();
 			again.load();

@@ -189,6 +189,7 @@ namespace SplashShopper
             // 
             this.listView1.Activation = System.Windows.Forms.ItemActivation.OneClick;
             this.listView1.FullRowSelect = true;
+            this.listView1.MultiSelect = false;
             this.listView1.Location = new System.Drawing.Point(3, 3);
             this.listView1.Size = new System.Drawing.Size(234, 262);
             this.listView1.SmallImageList = this.imageList1;
@@ -302,6 +303,8 @@ namespace SplashShopper
 				//clean up shopper after we are finished
 				shopper.Dispose();
 				shopper=null;
+				if (dlgResult==DialogResult.Abort)
+					GlobalSplashShopper.exitApp();
 
 				// Cancel also comes from a sync that deleted the open list; the sync dialog is
 				// still open then and is closed here.

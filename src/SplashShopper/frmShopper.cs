@@ -938,7 +938,9 @@ namespace SplashShopper
             this.cmboStore.EnableEventHandler = false;
             this.cmboCategories.EnableEventHandler = false;
             menuSave_Click(this, null);
-            GlobalSplashShopper.exitApp();
+            // The lists window exits once this screen is closed: under Mono, an exit from inside
+            // a modal window ends only that window's message loop.
+            this.DialogResult = DialogResult.Abort;
         }
 
         /// <summary>
@@ -1478,6 +1480,7 @@ namespace SplashShopper
             // 
             this.listAllView.Activation = System.Windows.Forms.ItemActivation.OneClick;
             this.listAllView.FullRowSelect = true;
+            this.listAllView.MultiSelect = false;
             this.listAllView.Location = new System.Drawing.Point(0, 0);
             this.listAllView.Size = new System.Drawing.Size(236, 162);
             this.listAllView.View = System.Windows.Forms.View.Details;
@@ -1495,6 +1498,7 @@ namespace SplashShopper
             // 
             this.listNeededView.CheckBoxes = true;
             this.listNeededView.FullRowSelect = true;
+            this.listNeededView.MultiSelect = false;
             this.listNeededView.Location = new System.Drawing.Point(0, 0);
             this.listNeededView.Size = new System.Drawing.Size(237, 162);
             this.listNeededView.View = System.Windows.Forms.View.Details;
