@@ -308,11 +308,11 @@ namespace ElleRa
 
 			// The name must be unused or already belong to this list, so saving without renaming
 			// is allowed.
-			if (GlobalElleRa.sDB.Lists.getID(txtName.Text) == -1 || GlobalElleRa.sDB.Lists.getID(txtName.Text) == this.newList.ID)
+			if (GlobalElleRa.sDB.Lists.getID(strListName) == -1 || GlobalElleRa.sDB.Lists.getID(strListName) == this.newList.ID)
 			{
 				try
 				{
-					this.newList.Name = txtName.Text;
+					this.newList.Name = strListName;
 					if ( txtStore.Text.CompareTo("") == 0 )
 						this.newList.Store = "Store";
 					else
@@ -402,6 +402,7 @@ namespace ElleRa
 			{
 				frm.Close();
 			}
+			frm.Dispose();
 		}
 
 		/// <summary>
@@ -478,7 +479,7 @@ namespace ElleRa
 				if (counter == ImageIndex)
 				{
 					int height = loc.Y + lblName.Size.Height;
-					g.DrawIcon((Icon) orc,loc.X + lblName.Size.Width + 2,(loc.Y + height)/2 - 9);
+					g.DrawImage((Image) orc,loc.X + lblName.Size.Width + 2,(loc.Y + height)/2 - 9);
 					break;
 				}
 				counter++;

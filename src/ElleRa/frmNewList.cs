@@ -173,7 +173,7 @@ namespace ElleRa
 					return;
 				}
 			}
-			strNew = txtName.Text;
+			strNew = txtName.Text.Trim();
 			DialogResult = DialogResult.OK;
 			menuCancel_Click(sender,e);
 			Cursor.Current = System.Windows.Forms.Cursors.Default;
