@@ -74,6 +74,7 @@ namespace SplashShopper.Tests
 			frmShopper shopper = Device.Open(Device.Start(), 1);
 			Device.Call(shopper.listAllView, "OnColumnClick", new ColumnClickEventArgs(1));
 			Assert.Equal(new string[] {"Bread", "Milk", "Apples"}, Device.Names(shopper.listAllView));
+			Assert.Equal(shopper.SplashDB.AllItems.getItem(1).ID, shopper.SplashDB.AllItems.getID("Milk"));
 			Device.Call(shopper.listAllView, "OnColumnClick", new ColumnClickEventArgs(1));
 			Assert.Equal(new string[] {"Apples", "Milk", "Bread"}, Device.Names(shopper.listAllView));
 			shopper.Close();

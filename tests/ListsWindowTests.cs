@@ -31,7 +31,7 @@ namespace SplashShopper.Tests
 		{
 			frmListOfLists lists = Device.Start();
 			lists.Show();
-			string[] said = new string[2];
+			string[] said = new string[3];
 			Device.OnNextDialog(delegate(Form dialog)
 			{
 				frmListInfo info = (frmListInfo)dialog;
@@ -44,6 +44,10 @@ namespace SplashShopper.Tests
 				Assert.False(info.validateFields());
 				said[1] = box.ToString();
 				name.Text = "Party";
+				Device.Field<TextBox>(info, "textTax").Text = "1e300";
+				box = Device.Answer(DialogResult.OK);
+				Assert.False(info.validateFields());
+				said[2] = box.ToString();
 				Device.OnNextDialog(delegate(Form icons)
 				{
 					foreach (Control c in icons.Controls)
@@ -54,7 +58,7 @@ namespace SplashShopper.Tests
 				Device.Click(info, "menuOk");
 			});
 			Device.Click(lists, "menuNewList");
-			Assert.Equal(new string[] {"Need Name", "Duplicate name"}, said);
+			Assert.Equal(new string[] {"Need Name", "Duplicate name", "Tax Rate"}, said);
 			Assert.Equal(17, Row(lists, "Party").ImageIndex);
 			Assert.Equal(17, lists.SplashDB.Lists.getItemByPk(lists.SplashDB.Lists.getID("Party")).Icon);
 			lists.Close();

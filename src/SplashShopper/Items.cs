@@ -19,9 +19,11 @@ namespace SplashShopper {
         }
 
         public int getID(string name) {
-            int index = dv.Find(name);
+            // Looked up by Name whatever the view's sort: Find searches the sort columns.
+            DataView byName = new DataView(dv.Table, dv.RowFilter, "Name", DataViewRowState.CurrentRows);
+            int index = byName.Find(name);
             if (index > -1) {
-                DataRowView curRow = dv[index];
+                DataRowView curRow = byName[index];
                 if (curRow != null) {
                     return (int) curRow["ID"];                    
                 }
@@ -148,8 +150,8 @@ namespace SplashShopper {
 
         /// <summary>
         /// Completed first when asked, then the chosen column, then Name as a tiebreak. Descending
-        /// is only added after the chosen or Completed column and after Name; with None and no
-        /// Completed the sort stays empty.
+        /// is only added after the chosen column and after Name, so completed items stay at the
+        /// bottom; with None and no Completed the sort stays empty.
         /// </summary>
         public void sort(SortBy sortBy, bool ascending, bool showCompletedItemsAtBottom) {
             string sort = StaticSort;
@@ -199,7 +201,7 @@ namespace SplashShopper {
             }
 
             if (sort.Length > 0) {
-                if (!ascending) {
+                if (!ascending && sortBy != SortBy.None) {
                     sort += " desc";
                 }
                 sort += " , Name";

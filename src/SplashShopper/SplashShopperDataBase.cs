@@ -524,7 +524,8 @@ namespace SplashShopper
 
 		/// <summary>
 		/// This reads every unread list on a low-priority background thread. It shares htLists with
-		/// loadList, so a list opened at the same moment may be built twice.
+		/// loadList, so a list opened at the same moment may be built twice; the one loadList
+		/// keeps stays cached.
 		/// </summary>
 		public void loadAll ()
 		{
@@ -544,7 +545,9 @@ namespace SplashShopper
 					List l = lists.getItemByPk (listID);
 					ListContext lc = 
 						new ListContext ((DataSet) dsSchema, l, getCurDir());
-					htLists[listID] = lc;
+					lock (htLists)
+						if (htLists[listID] == null)
+							htLists[listID] = lc;
 				}
 			}
 
@@ -576,7 +579,8 @@ namespace SplashShopper
 				List l = lists.getItemByPk(listID);
 				activeList = new ListContext((DataSet) dsSchema,
 					l, getCurDir());
-				htLists[listID] = activeList;
+				lock (htLists)
+					htLists[listID] = activeList;
 			}
 
 		}

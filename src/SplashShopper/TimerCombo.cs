@@ -46,6 +46,13 @@ namespace SplashShopper
 			base.OnSelectedValueChanged (e);
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				timerCombo.Dispose();
+			base.Dispose(disposing);
+		}
+
 		/// <summary>
 		/// Stopping the timer drops any pending notification.
 		/// </summary>

@@ -500,6 +500,7 @@ namespace SplashShopper
 				{
 					components.Dispose();
 				}
+				multipleForm.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -998,6 +999,7 @@ namespace SplashShopper
 		{
 			frmTips tips1 = new frmTips("You may enter text directly into the fields or by selecting from a popup menu of previously entered Items. \r\n\r\n Store: You may enter a name for a single Store, or select MULTIPLE if the Item is available at multiple stores. \r\n\r\n Coupon: Select this checkbox to indicate that you have a coupon for the Item. If you are showing the Coupon column, \"Yes\" will be displayed next to the Item in the List view. \r\n\r\n Auto-Delete: Select Auto-Delete if you want to automatically delete the Item once it has been marked as completed in the Need view. This is convenient for one-time purchase or on-sale Items. \r\n\r\n Tax: Select this checkbox to indicate that the Item is taxable. \r\n\r\n Note: You must set a Tax Rate in List Info, if you wish to calculate tax into the Total cost (Qty * Price * Tax Rate) for all Items marked as taxable.");
 			tips1.ShowDialog();
+			tips1.Dispose();
 		}
 	}
 

@@ -268,6 +268,7 @@ namespace SplashShopper
             System.Drawing.Pen p=new Pen(Color.Black);
             // A 21x21 rectangle drawn one pixel up and left frames the 20x20 icon button.
             graphics.DrawRectangle(p,imageButton1.Bounds.X-1,imageButton1.Bounds.Y-1,21,21);
+            p.Dispose();
         }
 
 		protected override void OnClosing(System.ComponentModel.CancelEventArgs e) 
@@ -351,7 +352,7 @@ namespace SplashShopper
 
 			try
 			{
-				double.Parse(this.textTax.Text,NumberStyles.Float);
+				decimal.Parse(this.textTax.Text,NumberStyles.Float);
 			}
 			catch(Exception)
 			{
@@ -459,7 +460,7 @@ namespace SplashShopper
 				activeList.Tax=(double) taxrate;
 				activeList.TrackPerStorePrices=this.chkBoxTrackPrices.Checked;
 				activeList.endEdit();
-				this.Close();
+				return;
 			}
 		}
     }

@@ -337,6 +337,7 @@ namespace SplashShopper
 			// Sync is refused while this modal dialog is open and allowed again after it closes.
 			GlobalSplashShopper.CanSync=false;				  
 			frmA.ShowDialog();
+			frmA.Dispose();
 			GlobalSplashShopper.CanSync=true;
 		}
 
@@ -346,6 +347,7 @@ namespace SplashShopper
 			frmListInfo frmLI = new frmListInfo(null);
 			GlobalSplashShopper.CanSync=false;
 			frmLI.ShowDialog();
+			frmLI.Dispose();
 			GlobalSplashShopper.CanSync=true;
 		}
 
@@ -355,6 +357,7 @@ namespace SplashShopper
 			frmEN.Text+=" Lists";
 			GlobalSplashShopper.CanSync=false;
 			frmEN.ShowDialog();
+			frmEN.Dispose();
 			GlobalSplashShopper.CanSync=true;
 		}
 

@@ -40,9 +40,9 @@ namespace SplashShopper
 			this.txtNote.Update();
 			this.Invalidate();
 			this.txtNote.Multiline = true;
-            // A non-empty stored note overwrites the box text, including edits made before Delete
-            // was declined.
-            if (this.item.Note.CompareTo("") != 0)
+            // A non-empty stored note fills the empty box at load; edits kept when Delete is
+            // declined stay.
+            if (this.item.Note.CompareTo("") != 0 && this.txtNote.Text.CompareTo("") == 0)
             {
                 this.txtNote.Text = item.Note;
             }

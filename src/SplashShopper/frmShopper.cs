@@ -315,7 +315,6 @@ namespace SplashShopper
                     this.listChanged = true;
                 }
             }
-            allItemsChanged = false;
             needPopulateAllView = true;
             needPopulateNeededView = true;
         }
@@ -907,12 +906,12 @@ namespace SplashShopper
         }
 
         /// <summary>
-        /// Uses the focused row rather than the selection. FocusedItem is null when no row has
-        /// focus.
+        /// Requires a selected row, as in the All view. The row index is used as the NeededItems
+        /// index.
         /// </summary>
         public Item getSelectedItemInNeededView()
         {
-            int selectedRow = this.listNeededView.FocusedItem.Index;
+            int selectedRow = this.listNeededView.SelectedIndices[0];
             Item item = this.SplashDB.NeededItems.getItem(selectedRow);
             return item;
         }
@@ -984,6 +983,7 @@ namespace SplashShopper
             frmItemDetails frm = new frmItemDetails(this, item);
             GlobalSplashShopper.CanSync = false;
             frm.ShowDialog();
+            frm.Dispose();
             GlobalSplashShopper.CanSync = true;
         }
 
@@ -1014,6 +1014,7 @@ namespace SplashShopper
             frmItemDetails frm = new frmItemDetails(this, item);
             GlobalSplashShopper.CanSync = false;
             frm.ShowDialog();
+            frm.Dispose();
             GlobalSplashShopper.CanSync = true;
         }
 
@@ -1074,7 +1075,7 @@ namespace SplashShopper
 
         /// <summary>
         /// ColHeaderList[col] maps the clicked column to a sort key. A different column always
-        /// sorts ascending, and clicking the same column again flips sortAscendingAll.
+        /// sorts ascending and resets sortAscendingAll, and clicking the same column again flips it.
         /// prevAllClickedColumnIndex starts at 0, matching the initial Name sort, so the first tap
         /// on Item reverses the order.
         /// </summary>
@@ -1085,6 +1086,7 @@ namespace SplashShopper
             this.sortColumnAll = (Items.SortBy)ColHeaderList[col];
             if (col != prevAllClickedColumnIndex)
             {
+                this.sortAscendingAll = true;
                 this.SplashDB.AllItems.sort(this.sortColumnAll, true, false);
             }
             else
@@ -1110,6 +1112,7 @@ namespace SplashShopper
             {
                 // The Need view sort keeps completed items at the bottom when the list asks for
                 // it.
+                this.sortAscendingNeeded = true;
                 this.SplashDB.NeededItems.sort(this.sortColumnNeeded, true, activeList.SortCompletedItemsAtBottom);
             }
             else
@@ -2372,8 +2375,13 @@ namespace SplashShopper
                     list = GlobalSplashShopper.SplashDB.Lists.getItemByPk(listIndex);
                     setValuesOfList(list);
                     string filenametoBeRenamed = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\" + list.Name + ".xml";
-                    if (isFileName(list.Name))
-                        File.Move(filenametoBeRenamed, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + list.ID + ".xml");
+                    string replacedFile = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + list.ID + ".xml";
+                    if (isFileName(list.Name) && File.Exists(filenametoBeRenamed))
+                    {
+                        // The received file takes the place of the existing list's file.
+                        File.Delete(replacedFile);
+                        File.Move(filenametoBeRenamed, replacedFile);
+                    }
                     Cursor.Current = Cursors.Default;
                     GlobalSplashShopper.CanSync = true;
                 }
