@@ -102,9 +102,9 @@ namespace SplashShopper
 
             // Icon i lands in column i / 8 and row i % 8. After every eighth icon the next one
             // goes back to the top of the next column.
-            foreach (Icon currentImage in imageStream)
+            foreach (Image currentImage in imageStream)
             {
-                dc.DrawIcon(currentImage, xCor, yCor);
+                dc.DrawImage(currentImage, xCor, yCor);
                 i++;
                 if (i < 8)
                 {
@@ -117,8 +117,8 @@ namespace SplashShopper
                     i = 0;
                 }
             }
-            // Create pen.
-            Pen blackPen = new Pen(Color.Black);
+            // The system black pen, which needs no disposing.
+            Pen blackPen = Pens.Black;
             // The selection box is redrawn on every paint, so a repaint keeps the current choice
             // visible.
             dc.DrawRectangle(blackPen, rectX, rectY, 18, 18);
@@ -134,13 +134,13 @@ namespace SplashShopper
             // column.
             if ((e.KeyCode == Keys.Up) && (imageNo - 1 >= 0))
             {
-                Pen whitePen = new Pen(Color.White);
+                Pen whitePen = Pens.White;
                 dc.DrawRectangle(whitePen, rectX, rectY, 18, 18);
                 imageNo--;
                 rectY = rectY - yInc;
                 if (rectY < 0)
                 {
-                    rectY = Screen.PrimaryScreen.WorkingArea.Height - yInc;
+                    rectY = 3 + 7 * yInc;
                     if (rectX - xInc > 0)
                     {
                         rectX = rectX - xInc;
@@ -150,14 +150,14 @@ namespace SplashShopper
                         rectX = 3;
                     }
                 }
-                Pen blackPen = new Pen(Color.Black);
+                Pen blackPen = Pens.Black;
                 dc.DrawRectangle(blackPen, rectX, rectY, 18, 18);
             }
             // Down stops at index 63, so the grid holds at most 64 cells (8 x 8). Moving past the
             // bottom wraps to the top of the next column.
             if ((e.KeyCode == Keys.Down) && (imageNo + 1 <= 63))
             {
-                Pen whitePen = new Pen(Color.White);
+                Pen whitePen = Pens.White;
                 dc.DrawRectangle(whitePen, rectX, rectY, 18, 18);
                 imageNo++;
                 rectY = rectY + yInc;
@@ -174,7 +174,7 @@ namespace SplashShopper
                     }
 
                 }
-                Pen blackPen = new Pen(Color.Black);
+                Pen blackPen = Pens.Black;
                 dc.DrawRectangle(blackPen, rectX, rectY, 18, 18);
             }
 
@@ -183,21 +183,21 @@ namespace SplashShopper
             if ((e.KeyCode == Keys.Left) && (imageNo - 8 >= 0))
             {
 
-                Pen whitePen = new Pen(Color.White);
+                Pen whitePen = Pens.White;
                 dc.DrawRectangle(whitePen, rectX, rectY, 18, 18);
                 imageNo = imageNo - 8;
                 rectX = rectX - xInc;
-                Pen blackPen = new Pen(Color.Black);
+                Pen blackPen = Pens.Black;
                 dc.DrawRectangle(blackPen, rectX, rectY, 18, 18);
 
             }
             if ((e.KeyCode == Keys.Right) && (imageNo + 8 <= 63))
             {
-                Pen whitePen = new Pen(Color.White);
+                Pen whitePen = Pens.White;
                 dc.DrawRectangle(whitePen, rectX, rectY, 18, 18);
                 imageNo = imageNo + 8;
                 rectX = rectX + xInc;
-                Pen blackPen = new Pen(Color.Black);
+                Pen blackPen = Pens.Black;
                 dc.DrawRectangle(blackPen, rectX, rectY, 18, 18);
             }
             // Enter does the same as Ok.
@@ -206,7 +206,7 @@ namespace SplashShopper
                 setCategoryIcon();
                 closeForm();
             }
-
+            dc.Dispose();
         }
 
         private void menuOk_Click(object sender, System.EventArgs e)

@@ -291,7 +291,7 @@ namespace SplashShopper
 
 		/// <summary>
 		/// Applies the store and category filter to both views and reloads them. The values are
-		/// saved even when both indexes are -1.
+		/// saved only while a combo has a selection.
 		/// </summary>
 		private void cmbCategory_SelectedValueChanged(object sender, EventArgs e)
 		{
@@ -305,9 +305,9 @@ namespace SplashShopper
 				this.disableOptionsMenu();
 				reLoadList();
 				showTotal();
+				StoreselectedValue = (int)cmbStore.SelectedValue;
+				CategorySelectedValue = (int)cmbCategory.SelectedValue;
 			}
-			StoreselectedValue = (int)cmbStore.SelectedValue;
-			CategorySelectedValue = (int)cmbCategory.SelectedValue;
 		}
 
 		private void Lists_viewChanged(View view, DataRowView dataRowView, ListChangedEventArgs e)
@@ -498,7 +498,10 @@ namespace SplashShopper
 		//Fills the (lvNeed) listView from the needed items of the list.
 		public void fillNeedList()
 		{
+			// The check states set while filling are no tick, so ItemCheck is off meanwhile.
+			lvNeed.ItemCheck -= new System.Windows.Forms.ItemCheckEventHandler(this.lvNeed_ItemCheck);
 			populateListView(ref lvNeed, sDB.NeededItems, true);
+			lvNeed.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.lvNeed_ItemCheck);
 		}
 
 		/// <summary>
@@ -1353,28 +1356,32 @@ namespace SplashShopper
 
 		/// <summary>
 		/// Fires on every check change. Without "show completed", checking removes the row (deleted
-		/// if auto-delete, else unneeded). With it, completed and needed are both flipped.
+		/// if auto-delete, else unneeded). With it, completed and needed are both flipped. The
+		/// Checked changes made here do not call the handler again.
 		/// </summary>
 		private void lvNeed_ItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
 		{
-			// Uses FocusedItem, not e.Index, so the item acted on is the focused row.
-			Item i = sDB.NeededItems.getItem(lvNeed.FocusedItem.Index);
+			// e.Index is the ticked row, which need not be the focused one.
+			Item i = sDB.NeededItems.getItem(e.Index);
+			ItemCheckEventHandler check = new ItemCheckEventHandler(this.lvNeed_ItemCheck);
 			i.beginEdit();
 			if(!list.ShowCompletedItemsInNeedview)
 			{
 				if(i.AutoDelete)
 				{
 					i.delete();
-					lvNeed.Items.RemoveAt(lvNeed.FocusedItem.Index);
+					lvNeed.Items.RemoveAt(e.Index);
 				}
 				else
 				{
 					i.Needed=false;
 					// The row is set checked just before it is removed, so no further state change
 					// stays on screen.
-					lvNeed.FocusedItem.Checked=true;
+					lvNeed.ItemCheck -= check;
+					lvNeed.Items[e.Index].Checked=true;
+					lvNeed.ItemCheck += check;
 					lvNeed.Update();
-					lvNeed.Items.RemoveAt(lvNeed.FocusedItem.Index);
+					lvNeed.Items.RemoveAt(e.Index);
 					i.endEdit();
 				}
 
@@ -1383,7 +1390,9 @@ namespace SplashShopper
 			{
 				i.Completed = !i.Completed;
 				i.Needed = !i.Needed;
-				lvNeed.FocusedItem.Checked = !lvNeed.FocusedItem.Checked;
+				lvNeed.ItemCheck -= check;
+				lvNeed.Items[e.Index].Checked = !lvNeed.Items[e.Index].Checked;
+				lvNeed.ItemCheck += check;
 				lvNeed.Update();
 				i.endEdit();
 				// In this branch the row stays, so the need view is refilled to show the flipped
@@ -1680,7 +1689,7 @@ namespace SplashShopper
 			else 
 			{
 				if(!list.ShowCompletedItemsInNeedview)
-					MessageBox.Show(str, this.menumarkUn.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1);
+					MessageBox.Show(str, this.menuDeleteUn.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1);
 				else
 				{
 					DialogResult res = MessageBox.Show("Are You Sure you want to clear the Completed Items from the Need View?", this.menuDeleteUn.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question,MessageBoxDefaultButton.Button1);
@@ -1936,8 +1945,8 @@ namespace SplashShopper
 		}
 
 		/// <summary>
-		/// A need sort keeps its own direction (sortNeeded) instead of SortType. A general sort on
-		/// lastSorted then runs anyway.
+		/// A need sort keeps its own direction (sortNeeded) instead of SortType, and the general
+		/// sort on lastSorted is left out.
 		/// </summary>
 		private void reSort()
 		{
@@ -1945,6 +1954,7 @@ namespace SplashShopper
 			{
 				if(sortNeeded)NeedSort();
 				else unNeedSort();
+				return;
 			}
 			sDB.AllItems.sort(lastSorted, SortType, false);
 			sDB.NeededItems.sort(lastSorted, SortType, SortCompletedatBottom);
@@ -2174,6 +2184,7 @@ namespace SplashShopper
 				}
 				cmbCategory.SelectedValueChanged+= new EventHandler(this.cmbCategory_SelectedValueChanged);
 				cmbStore.SelectedValueChanged+= new EventHandler(this.cmbCategory_SelectedValueChanged);
+				sDB.AllItems.viewChanged -= new View.ViewChanged(this.AllItems_viewChanged);
 				if(itemChanged)
 				{
 					int Store = (int)cmbStore.SelectedValue;
@@ -2183,7 +2194,6 @@ namespace SplashShopper
 					this.fillList();
 					this.fillNeedList();
 					showTotal();
-					sDB.AllItems.viewChanged -= new View.ViewChanged(this.AllItems_viewChanged);
 					itemChanged=false;
 					this.disableOptionsMenu();
 					ID=0;
@@ -2385,12 +2395,13 @@ namespace SplashShopper
 					List currentList; currentList = GlobalSplashShopper.sDB.Lists.getItemByPk(ID);
 					this.setValuesOfList(currentList);
 					string s = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName ().CodeBase)+"\\"+currentList.Name+".xml";
+					string replaced = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName ().CodeBase)+"\\"+currentList.ID+".xml";
 					
-					// Here File.Exists is not checked first, so a missing file throws from
-					// File.Move with no catch in this branch.
-					if(isPlainFileName(currentList.Name))
+					// The received file takes the place of the existing list's file.
+					if(isPlainFileName(currentList.Name) && File.Exists(s))
 					{
-						System.IO.File.Move(s, Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName ().CodeBase)+"\\"+currentList.ID+".xml");
+						File.Delete(replaced);
+						System.IO.File.Move(s, replaced);
 					}
 					else
 					{
@@ -2523,7 +2534,11 @@ namespace SplashShopper
 						}
 						else
 						{
-							item = GlobalSplashShopper.sDB.AllItems.getItem(ID);
+							// getID gives the ID, not the row: the row holding that ID is marked.
+							item = null;
+							for(int n = 0; n < GlobalSplashShopper.sDB.AllItems.count; n++)
+								if(GlobalSplashShopper.sDB.AllItems.getItem(n).ID == ID)
+									item = GlobalSplashShopper.sDB.AllItems.getItem(n);
 							item.beginEdit();
 							item.Needed = true;
 							item.endEdit();

@@ -212,9 +212,9 @@ namespace SplashShopper
 				this.cbCustom1.SelectedValue = Custom1ID; 
 				custom1Bool = true; 
 			} 
-			else if((int)this.cbCustom1.SelectedValue<0)
+			else if(this.cbCustom1.SelectedValue == null || (int)this.cbCustom1.SelectedValue<0)
 			{ 
-				// A negative ID here means a blank value. Index -1 leaves the combo empty.
+				// A missing or negative ID here means a blank value. Index -1 leaves the combo empty.
 				this.cbCustom1.SelectedIndex = -1;  //-1 will not display.
 			}
 
@@ -229,7 +229,7 @@ namespace SplashShopper
 				this.cbCustom2.SelectedValue = Custom2ID; 
 				custom2Bool = true; 
 			}
-			else if ((int)this.cbCustom2.SelectedValue<0)
+			else if (this.cbCustom2.SelectedValue == null || (int)this.cbCustom2.SelectedValue<0)
 			{ 
 				this.cbCustom2.SelectedIndex = -1; 
 			}
@@ -398,6 +398,8 @@ namespace SplashShopper
 		/// </summary> 
 		protected override void Dispose( bool disposing )
 		{
+			if ( disposing && frmMulti != null )
+				frmMulti.Dispose();
 			base.Dispose( disposing );
 		}
 		
@@ -631,6 +633,7 @@ namespace SplashShopper
 			{ /* if ( result == DialogResult.Cancel ) */
 				noteFrm.Close();
 			} /* if ( result == DialogResult.Cancel ) */
+			noteFrm.Dispose();
 		} /* private void menuNote_Click( object sender, EventArgs e ) */
 
 		/// <summary>

@@ -54,7 +54,8 @@ namespace SplashShopper
 			for( int i = 0; i < lv.Count; i++)
 				cmbStore[i].SelectedValue = Convert.ToInt32( lv[i].SubItems[3].Text );
 
-			cmbStore[index].Focus();
+			// Focus takes no effect before the form shows; the active control gets it then.
+			this.ActiveControl = cmbStore[index];
 		}
 
 		private void setFormControls()

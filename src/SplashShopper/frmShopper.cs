@@ -2516,7 +2516,11 @@ namespace SplashShopper
                         {
                             // A matching item is only marked needed. The received fields for it
                             // are not applied.
-                            item = GlobalSplashShopper.SplashDB.AllItems.getItem(itemID);
+                            // getID gives the ID, not the row: the row holding that ID is marked.
+                            item = null;
+                            for (int n = 0; n < GlobalSplashShopper.SplashDB.AllItems.count; n++)
+                                if (GlobalSplashShopper.SplashDB.AllItems.getItem(n).ID == itemID)
+                                    item = GlobalSplashShopper.SplashDB.AllItems.getItem(n);
                             item.beginEdit();
                             item.Needed = true;
                             item.endEdit();
