@@ -179,17 +179,23 @@ namespace SplashShopper.Tests
 			string file = Path.Combine(Device.ProgramDir, "SplashShopperList.xml");
 			string changed = File.ReadAllText(file).Replace("<Name>Hardware<", "<Name>Tools<");
 			int answer = -1;
+			bool handled = false, handledWhileWaiting = false;
 			Thread partner = new Thread(delegate()
 			{
 				File.WriteAllBytes(flag, new byte[0]);
 				while (new FileInfo(flag).Length == 0) Thread.Sleep(50);
 				answer = File.ReadAllBytes(flag)[0];
 				if (answer == 1) File.WriteAllText(file, changed);
+				// The program goes on handling its messages while it waits for the partner.
+				lists.BeginInvoke(new MethodInvoker(delegate { handled = true; }));
+				for (int i = 0; i < 40 && !handled; i++) Thread.Sleep(50);
+				handledWhileWaiting = handled;
 				File.Delete(flag);
 			});
 			partner.Start();
 			while (partner.IsAlive) { Application.DoEvents(); Thread.Sleep(20); }
 			Assert.Equal(1, answer);
+			Assert.True(handledWhileWaiting);
 			Assert.NotNull(Row(lists, "Tools"));
 
 			GlobalSplashShopper.CanSync = false;

@@ -83,17 +83,23 @@ namespace SyncNotifier
 			try 
 			{
 				// FileMode.Open throws when the file is absent, so a sync runs only after the
-				// other side has created the flag.
-				FileStream fs = new FileStream (sFileName, FileMode.Open, FileAccess.Write);
-				// Writing 1 means the app agreed to sync, and 0 means it declined.
-				byte b = (byte) ((syncStart())?1:0);
-				fs.WriteByte (b);
-				fs.Close();
+				// other side has created the flag. The flag is closed even when the handler throws.
+				byte b;
+				using (FileStream fs = new FileStream (sFileName, FileMode.Open, FileAccess.Write))
+				{
+					// Writing 1 means the app agreed to sync, and 0 means it declined.
+					b = (byte) ((syncStart())?1:0);
+					fs.WriteByte (b);
+				}
 				Application.DoEvents();
 				if (b == 1)
 				{
-					// wait for response
-					while (File.Exists (sFileName)) Thread.Sleep (100);
+					// wait for response; the screens keep painting meanwhile
+					while (File.Exists (sFileName))
+					{
+						Application.DoEvents();
+						Thread.Sleep (100);
+					}
 					syncEnd ();
 				}
 			}
