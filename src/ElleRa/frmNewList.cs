@@ -163,7 +163,7 @@ namespace ElleRa
 					return;
 				}
 				else 
-					if(!StoreQuickCatname.Equals(txtName.Text))
+					if(!StoreQuickCatname.Equals(txtName.Text.Trim()))
 
 				{
 					MessageBox.Show(strError, "Duplicate Name", 
