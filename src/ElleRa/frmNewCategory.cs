@@ -155,7 +155,7 @@ namespace ElleRa
 			this.mainMenu1.MenuItems.Add(this.menuOk);
 			this.mainMenu1.MenuItems.Add(this.menuItem1);
 			this.menuOk.Text = "Ok";
-			this.menuOk.Click += new System.EventHandler(this.menuOk_Click_1);
+			this.menuOk.Click += new System.EventHandler(this.menuOk_Click);
 			this.menuItem1.MenuItems.Add(this.menuTip);
 			this.menuItem1.MenuItems.Add(this.menuChangeIcon);
 			this.menuItem1.MenuItems.Add(this.menuCancel);
@@ -276,7 +276,7 @@ namespace ElleRa
 		
 		}
 
-		private void menuOk_Click_1(object sender, System.EventArgs e)
+		private void menuOk_Click(object sender, System.EventArgs e)
 		{
 			// These are the characters Windows does not allow in file names.
 			string invalidChars = "\\/:*?\"<>|";
@@ -473,13 +473,13 @@ namespace ElleRa
 			IEnumerable imglst = imgList.Images;
 			int counter = 0;
 			Point loc  = lblName.Location;
-			foreach(Object orc in imglst)
+			foreach(Object image in imglst)
 			{ 
 				
 				if (counter == ImageIndex)
 				{
 					int height = loc.Y + lblName.Size.Height;
-					g.DrawImage((Image) orc,loc.X + lblName.Size.Width + 2,(loc.Y + height)/2 - 9);
+					g.DrawImage((Image) image,loc.X + lblName.Size.Width + 2,(loc.Y + height)/2 - 9);
 					break;
 				}
 				counter++;

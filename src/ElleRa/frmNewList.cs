@@ -16,18 +16,18 @@ namespace ElleRa
 		private Label lblName;
 		private TextBox txtName;
 		private string StoreQuickCatname;
-		private Names name;
+		private Names names;
 		private string strNew;
 
 		private MainMenu mainMenu1;
 		/// <summary>
 		/// Add mode: a null StoreQuickCatname means a new name is added.
 		/// </summary>
-		public frmNewList(Names name_, int maxTextLen)
+		public frmNewList(Names names_, int maxTextLen)
 		{
 			InitializeComponent();
 			setFormControls();
-			this.name = name_;
+			this.names = names_;
 			this.StoreQuickCatname = null;
 			txtName.MaxLength = maxTextLen;
 
@@ -50,11 +50,11 @@ namespace ElleRa
 		/// <summary>
 		/// Rename mode: the original name is kept to look up its ID and to spot an unchanged name.
 		/// </summary>
-		public frmNewList(Names name_, string str, int maxTextLen)
+		public frmNewList(Names names_, string str, int maxTextLen)
 		{
 			InitializeComponent();
 			setFormControls();
-			this.name = name_;
+			this.names = names_;
 			txtName.Text = str;
 			txtName.SelectionStart = 0;
 			txtName.SelectionLength = txtName.Text.Length;
@@ -128,9 +128,9 @@ namespace ElleRa
 			try
 			{
 				if(StoreQuickCatname == null)
-					this.name.add(txtName.Text.Trim());
+					this.names.add(txtName.Text.Trim());
 				else
-					this.name.update(this.name.getID(StoreQuickCatname),txtName.Text.Trim());
+					this.names.update(this.names.getID(StoreQuickCatname),txtName.Text.Trim());
 			}
 			catch(DuplicateNameException)
 			{
@@ -140,7 +140,7 @@ namespace ElleRa
 				{
 					// A duplicate QuickList can overwrite the saved one. That path closes without
 					// setting DialogResult to OK.
-					if(this.name.Name.Equals("QuickList"))
+					if(this.names.Name.Equals("QuickList"))
 					{
 						DialogResult res = MessageBox.Show("An QuickList with that name already exist. Would you like to override it with this one ?",
 							"Duplicate QuickList", 
@@ -191,7 +191,7 @@ namespace ElleRa
 		/// </summary>
 		public int getNewID()
 		{ 
-			return name.getID(strNew);
+			return names.getID(strNew);
 		}
 
 		
