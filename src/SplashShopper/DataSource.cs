@@ -14,8 +14,7 @@ namespace SplashShopper {
         /// inside parentheses again.
         /// </summary>
         public void setActiveFields(bool needUnfiled, bool needEdit, bool needAll, bool needMultiple, bool needUpdate) {
-            string filter = "";
-            filter = "(" + this.RowFilter + ") ";
+            string filter = "(" + this.RowFilter + ") ";
 
             if (needUnfiled) {
                 filter += " or ID=0";

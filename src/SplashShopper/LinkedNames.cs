@@ -31,8 +31,7 @@ namespace SplashShopper {
                 if (children.Length > 0) {
                     // Row 0 must exist whenever there are children; its name is copied into Item
                     // rows' denormalised name column, which is named after the parent table.
-                    DataRow tmpRow = getRowFromTable(0);
-                    name = (string)tmpRow["Name"];
+                    name = (string)getRowFromTable(0)["Name"];
                 }
 
                 for (int x = 0; x < children.Length; x++) {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace SplashShopper
 {
 	/// <summary>
-	/// Summary description for SplashShopperList.
+	/// Summary description for List.
 	/// </summary>
 	public class List: RowView
 	{

@@ -33,8 +33,7 @@ namespace SplashShopper {
                     break;
                 }
             }
-            List retList = getItem(index);
-            return retList;
+            return getItem(index);
         }
 
         public int getID(string name) {

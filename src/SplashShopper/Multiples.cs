@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace SplashShopper
 {
 	/// <summary>
-	/// Summary description for ListOfMultiples.
+	/// Summary description for Multiples.
 	/// </summary>
 	public class Multiples: View
 	{
@@ -17,8 +17,7 @@ namespace SplashShopper
 			
 			// Adds the item filter to the shared static filter, so these rows are only the ones
 			// that pass both. For example, item 42 gives "<StaticFilter> and ItemID=42".
-			string newFilter = this.StaticFilter + " and ItemID=" + itemID;
-			this.dv.RowFilter = newFilter;
+			this.dv.RowFilter = this.StaticFilter + " and ItemID=" + itemID;
 			this.itemID = itemID;
 		}
 

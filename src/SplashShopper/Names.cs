@@ -16,8 +16,7 @@ namespace SplashShopper {
         /// The ID returned comes from the table, for example its autoincrement column.
         /// </summary>
         public virtual int add(string sName) {
-            int tmpid = getID(sName);
-            if (tmpid > 0) {
+            if (getID(sName) > 0) {
                 throw new DuplicateNameException(sName + " already exists. Choose another name and try again.");
             }
             
@@ -39,8 +38,7 @@ namespace SplashShopper {
         /// unknown ID gives a null row and fails.
         /// </summary>
         public void update(int ID, string sNewName) {
-            int tmpid = getID(sNewName);
-            if (tmpid > 0) {
+            if (getID(sNewName) > 0) {
                 throw new DuplicateNameException(sNewName + " already exists. Choose another name and try again.");
             }
 

@@ -51,8 +51,7 @@ namespace SplashShopper
 					{
 						// create default
 						StreamWriter sw = new StreamWriter (this.sPath);
-						String sText = Properties.Resources.NewXml;
-						sw.Write(sText);
+						sw.Write(Properties.Resources.NewXml);
 						sw.Close();
 						ds.ReadXml (this.sPath);
 					}
@@ -156,8 +155,6 @@ namespace SplashShopper
 		/// </summary>
 		public void loadListSchema (DataSet ds)
 		{
-			long peri, curtime;
-			peri = DateTime.Now.Ticks;
 			DataTable dt = ds.Tables.Add ("List");
 			// List IDs start at 1 and stay unique, and each ID also names that list's own XML
 			// file.
@@ -225,8 +222,6 @@ namespace SplashShopper
 			// New rows start out marked as needing sync, and the same holds for every table in the
 			// list schema.
 			dt.Columns.Add ("SyncNeeded", System.Type.GetType ("System.Boolean")).DefaultValue = true;
-			curtime = DateTime.Now.Ticks - peri;
-			TimeSpan ts = new TimeSpan (curtime);
 		}
 		
 		
@@ -236,8 +231,6 @@ namespace SplashShopper
 		/// </summary>
 		public void loadListContextSchema (DataSet ds)
 		{
-			long peri, curtime;
-			peri = DateTime.Now.Ticks;
 			DataTable dt;
 			DataColumn dc, dc1;
 
@@ -377,8 +370,6 @@ namespace SplashShopper
 			ds.Tables["Multiple"].Constraints.Add ("FK_Item_Multiple",
 				ds.Tables["Item"].Columns["ID"],
 				ds.Tables["Multiple"].Columns["ItemID"]);
-			curtime = DateTime.Now.Ticks - peri;
-			TimeSpan ts = new TimeSpan (curtime);
 		}
 
 		/// <summary>
@@ -456,8 +447,7 @@ namespace SplashShopper
 		{
 			StreamWriter sw;  
 			sw = new StreamWriter (getCurDir() + @"\SplashShopperList.xml");
-			String sText = Properties.Resources.SplashShopperList;
-			sw.Write (sText);
+			sw.Write (Properties.Resources.SplashShopperList);
 			sw.Close ();
 			sw = new StreamWriter (getCurDir() + @"\1.xml");
 			sw.Write (Properties.Resources._1);
@@ -496,8 +486,7 @@ namespace SplashShopper
 		/// </summary>
 		public void load ()
 		{
-			String sPath, sDefault;
-			long peri, curtime;
+			String sPath;
 
 			sPath = getCurDir() + @"\SplashShopperList.xml";
 			dsLists.Clear();
@@ -507,13 +496,11 @@ namespace SplashShopper
 			}
 			else
 			{
-				peri = DateTime.Now.Ticks;
 				createDefaults();
-				curtime = DateTime.Now.Ticks;
 				dsLists.ReadXml (sPath);
 			}
 
-			lists =  new Lists((DataTable) dsLists.Tables["List"]);
+			lists =  new Lists(dsLists.Tables["List"]);
 			htLists = new Hashtable();
 			int i;
 			for (i = 0; i < lists.count; i++)
@@ -535,7 +522,6 @@ namespace SplashShopper
 		}
 		private void _loadAll ()
 		{
-			long peri = DateTime.Now.Ticks;
 			for (int i = 0; i < lists.count; i++)
 			{
 				int listID = lists.getItem(i).ID;
@@ -544,15 +530,12 @@ namespace SplashShopper
 				{
 					List l = lists.getItemByPk (listID);
 					ListContext lc = 
-						new ListContext ((DataSet) dsSchema, l, getCurDir());
+						new ListContext (dsSchema, l, getCurDir());
 					lock (htLists)
 						if (htLists[listID] == null)
 							htLists[listID] = lc;
 				}
 			}
-
-			long curtime  = DateTime.Now.Ticks;
-			TimeSpan ts = new TimeSpan (curtime - peri);
 		}
 
 		public void loadList (int listID)
@@ -577,7 +560,7 @@ namespace SplashShopper
 			if (activeList == null)
 			{
 				List l = lists.getItemByPk(listID);
-				activeList = new ListContext((DataSet) dsSchema,
+				activeList = new ListContext(dsSchema,
 					l, getCurDir());
 				lock (htLists)
 					htLists[listID] = activeList;

@@ -789,7 +789,7 @@ namespace SplashShopper
 				textQty.Focus();
 				return false;
 			}		
-			if(Convert.ToDouble(textQty.Text) < (Double) 0)
+			if(Convert.ToDouble(textQty.Text) < 0)
 			{
 				MessageBox.Show("Quantity cannot be negative.", "Negative Quantity", 
 					MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
@@ -811,7 +811,7 @@ namespace SplashShopper
 				txtPrice.Focus();
 				return false;
 			}		
-			if(Convert.ToDouble(txtPrice.Text) < (Double) 0)
+			if(Convert.ToDouble(txtPrice.Text) < 0)
 			{
 				MessageBox.Show("Price cannot be negative.", "Negative Price", 
 					MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);

@@ -52,10 +52,7 @@ namespace SplashShopper
 			frm.incrementProgressBar();
 			frm.incrementProgressBar();
 			GlobalSplashShopper.SplashDB = SplashDB;
-			DateTime dt1=DateTime.Now;
 			InitializeComponent();
-			DateTime dt2=DateTime.Now;
-			TimeSpan ts=new TimeSpan(dt2.Ticks- dt1.Ticks);
 
 			// Must follow InitializeComponent, which creates listView1; the view is stretched over
 			// the whole form.
