@@ -80,19 +80,19 @@ namespace SplashShopper {
                 }
             }else{
                 while(count> 0){
-                    DataRowView curDr1 = dv[count-1];
+                    DataRowView curItemRow = dv[count-1];
                     
-                    if(curDr1 != null && ((bool)curDr1["AutoDelete"]) == true){
-                        curDr1.BeginEdit();
-                        curDr1["Deleted"] = true;
-                        curDr1.EndEdit();
+                    if(curItemRow != null && ((bool)curItemRow["AutoDelete"]) == true){
+                        curItemRow.BeginEdit();
+                        curItemRow["Deleted"] = true;
+                        curItemRow.EndEdit();
                     }
-                    else if(curDr1 != null){
-                        curDr1.BeginEdit();
-                        curDr1["Needed"] = false;
-                        curDr1["Completed"] = false;
-                        curDr1["SyncNeeded"] = true;
-                        curDr1.EndEdit();
+                    else if(curItemRow != null){
+                        curItemRow.BeginEdit();
+                        curItemRow["Needed"] = false;
+                        curItemRow["Completed"] = false;
+                        curItemRow["SyncNeeded"] = true;
+                        curItemRow.EndEdit();
                     }
                 }
             }

@@ -279,12 +279,12 @@ namespace SplashShopper
 			{
 				return; 
 			}
-			bool shouldCancel=this.validateFields();
+			bool isValid=this.validateFields();
 			
-			// shouldCancel is true when the fields are valid, so e.Cancel is set only for invalid
-			// input; that keeps the dialog open, and okForm runs only when it may close.
-			e.Cancel = !shouldCancel;    // if shouldCancel is true, we want to set e.Cancel to false.
-			if (shouldCancel) 
+			// Invalid input cancels the close and keeps the dialog open; okForm runs only when it
+			// may close.
+			e.Cancel = !isValid;
+			if (isValid) 
 			{
 				okForm();
 			}

@@ -466,7 +466,7 @@ namespace SplashShopper
                         }
                         else
                         {
-                            row = (ListViewItem)listAllView.Items[rowIndex];
+                            row = listAllView.Items[rowIndex];
                             for (int i = 0; i < colItems.Length; i++)
                             {
                                 if (i >= row.SubItems.Count)
@@ -574,7 +574,7 @@ namespace SplashShopper
                         }
                         else
                         {
-                            row = (ListViewItem)listNeededView.Items[rowIndex];
+                            row = listNeededView.Items[rowIndex];
                             for (int i = 0; i < colItems.Length; i++)
                             {
                                 if (i >= row.SubItems.Count)
@@ -901,8 +901,7 @@ namespace SplashShopper
         public Item getSelectedItemInAllView()
         {
             int selectedRow = this.listAllView.SelectedIndices[0];
-            Item item = this.SplashDB.AllItems.getItem(selectedRow);
-            return item;
+            return this.SplashDB.AllItems.getItem(selectedRow);
         }
 
         /// <summary>
@@ -912,8 +911,7 @@ namespace SplashShopper
         public Item getSelectedItemInNeededView()
         {
             int selectedRow = this.listNeededView.SelectedIndices[0];
-            Item item = this.SplashDB.NeededItems.getItem(selectedRow);
-            return item;
+            return this.SplashDB.NeededItems.getItem(selectedRow);
         }
 
         private void cmboStore_SelectedValueChanged(object sender, EventArgs e)
@@ -1137,7 +1135,7 @@ namespace SplashShopper
         private void listAllView_ItemActivate(object sender, EventArgs e)
         {
             ListViewItem row = listAllView.Items[listAllView.SelectedIndices[0]];
-            this.SplashDB.AllItems.setItemNeed(this.listAllView.SelectedIndices[0], row.ImageIndex == -1 ? true : false);
+            this.SplashDB.AllItems.setItemNeed(this.listAllView.SelectedIndices[0], row.ImageIndex == -1);
             if (row.ImageIndex == -1)
                 row.ImageIndex = activeList.Icon;
             else
@@ -1309,7 +1307,7 @@ namespace SplashShopper
             this.menuIOptions.MenuItems.Add(this.menuAbout);
             this.menuIOptions.MenuItems.Add(this.menuItem3);
             this.menuIOptions.Text = "&Options";
-            this.menuIOptions.Popup += new System.EventHandler(this.menuItem1_Popup);
+            this.menuIOptions.Popup += new System.EventHandler(this.menuIOptions_Popup);
             // 
             // menuGotoTop
             // 
@@ -1359,7 +1357,7 @@ namespace SplashShopper
             this.menuItem.MenuItems.Add(this.menuEditItem);
             this.menuItem.MenuItems.Add(this.menuDeleteItem);
             this.menuItem.Text = "&Item";
-            this.menuItem.Popup += new System.EventHandler(this.menuItem5_Popup);
+            this.menuItem.Popup += new System.EventHandler(this.menuItem_Popup);
             // 
             // menuNewItem
             // 
@@ -1405,7 +1403,7 @@ namespace SplashShopper
             this.menuQuickList.MenuItems.Add(this.updateQuickList);
             this.menuQuickList.MenuItems.Add(this.applyQuickList);
             this.menuQuickList.Text = "&QuickList";
-            this.menuQuickList.Popup += new System.EventHandler(this.menuItem10_Popup);
+            this.menuQuickList.Popup += new System.EventHandler(this.menuQuickList_Popup);
             // 
             // newQuickList
             // 
@@ -1621,7 +1619,7 @@ namespace SplashShopper
         /// Edit and Delete are enabled only when the shown list tab has a selected row. The delete
         /// handlers rely on this.
         /// </summary>
-        private void menuItem5_Popup(object sender, System.EventArgs e)
+        private void menuItem_Popup(object sender, System.EventArgs e)
         {
             if (this.tabControl1.SelectedIndex == 0)
             {
@@ -1654,7 +1652,7 @@ namespace SplashShopper
         }
 
         /// <summary>
-        /// On the Need tab this menu entry marks all items completed; menuItem1_Popup sets the
+        /// On the Need tab this menu entry marks all items completed; menuIOptions_Popup sets the
         /// labels to match.
         /// </summary>
         private void menuMarkNeeded_Click(object sender, EventArgs e)
@@ -1954,7 +1952,7 @@ namespace SplashShopper
         /// Both list tabs share these menu items. The labels are set per tab here, and the click
         /// handlers branch on the tab in the same way.
         /// </summary>
-        private void menuItem1_Popup(object sender, System.EventArgs e)
+        private void menuIOptions_Popup(object sender, System.EventArgs e)
         {
             if (this.tabControl1.SelectedIndex == 0)
             {
@@ -2210,7 +2208,7 @@ namespace SplashShopper
         /// The quick list menus need at least one list. The Lists submenu is cleared and rebuilt on
         /// every popup, with one entry per quick list.
         /// </summary>
-        private void menuItem10_Popup(object sender, System.EventArgs e)
+        private void menuQuickList_Popup(object sender, System.EventArgs e)
         {
             if (this.SplashDB.Lists.count == 0)
             {
@@ -2237,13 +2235,13 @@ namespace SplashShopper
                         MenuItem m = new MenuItem();
                         m.Text = this.SplashDB.QuickLists[i];
                         applyQuickList.MenuItems.Add(m);
-                        m.Click += new EventHandler(this.menuItem_Click);
+                        m.Click += new EventHandler(this.quickListMenuItem_Click);
                     }
                 }
             }
         }
 
-        private void menuItem_Click(object sender, System.EventArgs e)
+        private void quickListMenuItem_Click(object sender, System.EventArgs e)
         {
             MenuItem m = (MenuItem)sender;
             // This local shadows the listID field, which keeps the open list's ID. The menu text
@@ -2322,8 +2320,7 @@ namespace SplashShopper
                 if (!(end < concat.Length && start < concat.Length && start != -1 && end != -1))
                     break;
             }
-            object[] ss = list.ToArray();
-            return ss;
+            return list.ToArray();
         }
 
         //Data Processing
@@ -2448,7 +2445,7 @@ namespace SplashShopper
             if (result == DialogResult.Yes)
             {
                 Cursor.Current = Cursors.WaitCursor;
-                int var;
+                int x;
                 Item item;
                 if (GlobalSplashShopper.SplashDB.ActiveList != null)
                 {
@@ -2458,13 +2455,13 @@ namespace SplashShopper
                     // the array has 12 elements, so the loop runs only for i = 2.
                     for (int i = 2; i < receivedData.Length - 1; i = i + 9)
                     {
-                        var = i;
+                        x = i;
                         int itemID;
                         try
                         {
                             // Lookup is by item name. An ArgumentException from getID is treated
                             // the same as no match.
-                            itemID = GlobalSplashShopper.SplashDB.AllItems.getID(receivedData[var].ToString());
+                            itemID = GlobalSplashShopper.SplashDB.AllItems.getID(receivedData[x].ToString());
                         }
                         catch (ArgumentException)
                         {
@@ -2477,38 +2474,38 @@ namespace SplashShopper
                             item.beginEdit();
                             // Field order must match sendNeededItems: Name, ApplyTax, AutoDelete,
                             // Custom1, Custom2, IsCoupon, Note, Price, Qty.
-                            item.Name = receivedData[var++].ToString();
-                            item.ApplyTax = Convert.ToBoolean(Convert.ToString(receivedData[var++]));
-                            item.AutoDelete = Convert.ToBoolean(Convert.ToString(receivedData[var++]));
+                            item.Name = receivedData[x++].ToString();
+                            item.ApplyTax = Convert.ToBoolean(Convert.ToString(receivedData[x++]));
+                            item.AutoDelete = Convert.ToBoolean(Convert.ToString(receivedData[x++]));
                             // New items go under the unfiled category, store and unit, and take
                             // the active list's tax.
                             item.Category = GlobalSplashShopper.SplashDB.Categories.getName(ComboBox.UNFILED_ID);
                             item.CategoryID = ComboBox.UNFILED_ID;
-                            item.Custom1 = receivedData[var++].ToString();
-                            item.Custom2 = receivedData[var++].ToString();
+                            item.Custom1 = receivedData[x++].ToString();
+                            item.Custom2 = receivedData[x++].ToString();
                             // Custom2 and the price are kept so they can be copied into the
                             // Multiple row.
-                            string TempVar = item.Custom2;
-                            item.IsCoupon = Convert.ToBoolean(Convert.ToString(receivedData[var++]));
+                            string custom2 = item.Custom2;
+                            item.IsCoupon = Convert.ToBoolean(Convert.ToString(receivedData[x++]));
                             item.Needed = true;
-                            item.Note = receivedData[var++].ToString();
-                            item.Price = Convert.ToDouble(Convert.ToString(receivedData[var++]));
-                            double tempP = item.Price;
-                            item.Qty = Convert.ToDouble(Convert.ToString(receivedData[var++]));
+                            item.Note = receivedData[x++].ToString();
+                            item.Price = Convert.ToDouble(Convert.ToString(receivedData[x++]));
+                            double price = item.Price;
+                            item.Qty = Convert.ToDouble(Convert.ToString(receivedData[x++]));
                             item.Store = GlobalSplashShopper.SplashDB.Stores.getName(ComboBox.UNFILED_ID);
                             item.StoreID = ComboBox.UNFILED_ID;
                             item.Tax = GlobalSplashShopper.SplashDB.ActiveList.Tax;
                             item.Unit = GlobalSplashShopper.SplashDB.Units.getName(ComboBox.UNFILED_ID);
                             item.UnitID = ComboBox.UNFILED_ID;
                             Multiple multiple = item.Multiples.add();
-                            var++;
+                            x++;
                             item.endEdit();
                             // The Multiple row is edited only after the item's endEdit. It gets
                             // the unfiled store plus the received Custom2 and price.
                             multiple.beginEdit();
                             multiple.StoreID = ComboBox.UNFILED_ID;
-                            multiple.Custom2 = TempVar;
-                            multiple.Price = tempP;
+                            multiple.Custom2 = custom2;
+                            multiple.Price = price;
                             multiple.endEdit();
 
                         }
