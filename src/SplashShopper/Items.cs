@@ -58,9 +58,9 @@ namespace SplashShopper {
             dtMultiple = lc.dtMultiples;
             tStores = lc.tStore;
             tList = lc.list;
-            // -2 means no store filter; 0 and positive IDs are real filters.
-            filterStore = -2; //set to a store that doesn't exist
-            filterCategory = -2;
+            // ALL_ID means no store filter; 0 and positive IDs are real filters.
+            filterStore = ComboBox.ALL_ID; //set to a store that doesn't exist
+            filterCategory = ComboBox.ALL_ID;
         }
 
         /// <summary>

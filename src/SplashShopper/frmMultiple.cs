@@ -1205,14 +1205,14 @@ namespace SplashShopper {
 			{
 				for (int x = 0; x < 8; x++)
 				{
-					// Clearing any of a row's three controls clears the whole row. The value -1 is
+					// Clearing any of a row's three controls clears the whole row. EDIT_ID (-1) is
 					// below 1, so the row then counts as empty in the filled-row test.
 					if (cmboStore[x].Focused)
 					{
                         cmboStore[x].EnableEventHandler = false;
                         cmboCustom[x].EnableEventHandler = false;
-                        cmboStore[x].SelectedValue = (int)-1;
-                        cmboCustom[x].SelectedValue = (int)-1;
+                        cmboStore[x].SelectedValue = ComboBox.EDIT_ID;
+                        cmboCustom[x].SelectedValue = ComboBox.EDIT_ID;
                         cmboStore[x].EnableEventHandler = true;
                         cmboCustom[x].EnableEventHandler = true;
                         textPrice[x].Text = "0";
@@ -1227,8 +1227,8 @@ namespace SplashShopper {
                     {
                         cmboStore[x].EnableEventHandler = false;
                         cmboCustom[x].EnableEventHandler = false;
-                        cmboStore[x].SelectedValue = (int)-1;
-                        cmboCustom[x].SelectedValue = (int)-1;
+                        cmboStore[x].SelectedValue = ComboBox.EDIT_ID;
+                        cmboCustom[x].SelectedValue = ComboBox.EDIT_ID;
                         cmboStore[x].EnableEventHandler = true;
                         cmboCustom[x].EnableEventHandler = true;
                         textPrice[x].Text = "0";
@@ -1242,8 +1242,8 @@ namespace SplashShopper {
                     {
                         cmboStore[x].EnableEventHandler = false;
                         cmboCustom[x].EnableEventHandler = false;
-                        cmboStore[x].SelectedValue = (int)-1;
-                        cmboCustom[x].SelectedValue = (int)-1;
+                        cmboStore[x].SelectedValue = ComboBox.EDIT_ID;
+                        cmboCustom[x].SelectedValue = ComboBox.EDIT_ID;
                         cmboStore[x].EnableEventHandler = true;
                         cmboCustom[x].EnableEventHandler = true;
                         textPrice[x].Text = "0";
@@ -1271,7 +1271,7 @@ namespace SplashShopper {
 					if (cmboStore[x].Focused)
 					{
 						cmboStore[x].EnableEventHandler = false;
-						cmboStore[x].SelectedValue = (int)-1;
+						cmboStore[x].SelectedValue = ComboBox.EDIT_ID;
 						cmboStore[x].EnableEventHandler = true;
 							
 						if (noOfFields>0)
@@ -1301,8 +1301,8 @@ namespace SplashShopper {
 				{
 					cmboStore[x].EnableEventHandler = false;
                     cmboCustom[x].EnableEventHandler = false;
-                    cmboStore[x].SelectedValue = (int)-1;
-                    cmboCustom[x].SelectedValue = (int)-1;
+                    cmboStore[x].SelectedValue = ComboBox.EDIT_ID;
+                    cmboCustom[x].SelectedValue = ComboBox.EDIT_ID;
                     cmboStore[x].EnableEventHandler = true;
                     cmboCustom[x].EnableEventHandler = true;
                     textPrice[x].Text = "0";
@@ -1316,7 +1316,7 @@ namespace SplashShopper {
 				for (int x = 0; x < 8; x++)
 				{
 					cmboStore[x].EnableEventHandler = false;
-					cmboStore[x].SelectedValue = (int)-1;
+					cmboStore[x].SelectedValue = ComboBox.EDIT_ID;
 					cmboStore[x].EnableEventHandler = true;
 				}
 
@@ -1327,7 +1327,7 @@ namespace SplashShopper {
 			}
 		}
 
-		private void menuCancel_Click_1(object sender, System.EventArgs e)
+		private void menuCancel_Click(object sender, System.EventArgs e)
 		{
 			isCancel = true;
 			parent.refreshView();
