@@ -870,7 +870,7 @@ namespace SplashShopper
 			// menuNewItem
 			// 
 			this.menuNewItem.Text = "New";
-			this.menuNewItem.Click += new System.EventHandler(this.menuItem10_Click);
+			this.menuNewItem.Click += new System.EventHandler(this.menuNewItem_Click);
 			// 
 			// menuItemView
 			// 
@@ -894,12 +894,12 @@ namespace SplashShopper
 			// menuListInfo
 			// 
 			this.menuListInfo.Text = "List Info...";
-			this.menuListInfo.Click += new System.EventHandler(this.menuItem5_Click);
+			this.menuListInfo.Click += new System.EventHandler(this.menuListInfo_Click);
 			// 
 			// menumarkNeed
 			// 
 			this.menumarkNeed.Text = "Mark All Needed";
-			this.menumarkNeed.Click += new System.EventHandler(this.menuItem6_Click);
+			this.menumarkNeed.Click += new System.EventHandler(this.menumarkNeed_Click);
 			// 
 			// menumarkUn
 			// 
@@ -1509,7 +1509,7 @@ namespace SplashShopper
 			GlobalSplashShopper.CanSync = true;
 		}
 
-		private void menuItem6_Click(object sender, System.EventArgs e)
+		private void menumarkNeed_Click(object sender, System.EventArgs e)
 		{
 			GlobalSplashShopper.CanSync = false;
 			if(lvAll.FocusedItem !=null)
@@ -1544,7 +1544,7 @@ namespace SplashShopper
 		/// Tax change is checked by value after the dialog. broadcastTaxChange runs only when list
 		/// rows changed and the tax differs.
 		/// </summary>
-		private void menuItem5_Click(object sender, System.EventArgs e)
+		private void menuListInfo_Click(object sender, System.EventArgs e)
 		{
 			frmNewCategory categories = new frmNewCategory(sDB.ActiveList );
 			if(lvAll.FocusedItem !=null)
@@ -1712,7 +1712,7 @@ namespace SplashShopper
 		/// <summary>
 		/// A new row is added before the dialog opens. Abort or Cancel deletes it again.
 		/// </summary>
-		private void menuItem10_Click(object sender, System.EventArgs e)
+		private void menuNewItem_Click(object sender, System.EventArgs e)
 		{
 			// Listening to AllItems only during the dialog sets itemChanged when the edit really
 			// changed data.

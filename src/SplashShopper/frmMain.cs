@@ -234,7 +234,7 @@ namespace SplashShopper
 			// menuAbout
 			// 
 			this.menuAbout.Text = "About";
-			this.menuAbout.Click += new System.EventHandler(this.menuItem2_Click);
+			this.menuAbout.Click += new System.EventHandler(this.menuAbout_Click);
 			// 
 			// menuEdit
 			// 
@@ -430,7 +430,7 @@ namespace SplashShopper
 			GlobalSplashShopper.exitApp();
 		}
 		
-		private void menuItem2_Click(object sender, System.EventArgs e)
+		private void menuAbout_Click(object sender, System.EventArgs e)
 		{
 			frmAbout dlgAbout = new frmAbout();
 			// Sync is refused while the dialog is open.
